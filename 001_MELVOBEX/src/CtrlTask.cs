@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+using MELVOBEX.Model.Val;
+
+namespace MELVOBEX
+{
+	/// <summary>
+	/// Binds a Task model to a requester; the public constructor always connects to localhost.
+	/// </summary>
+	public class CtrlTask
+	{
+		private Task m_model;
+
+		private NetworkRequester m_requester;
+
+		public CtrlTask (Task model)
+		{
+			m_model = model;
+			m_requester = new NetworkRequester ("localhost");
+		}
+
+		internal CtrlTask (Task model, NetworkRequester requster)
+		{
+			m_model = model;
+			m_requester = requster;
+		}
+
+		public BindingList<string> GetDataSource ()
+		{
+			BindingList<string> commands = m_model.Commands;
+			GC.KeepAlive (this);
+			return commands;
+		}
+
+		/// <summary>
+		/// Expects a drag payload of ListBox selected items, each an Infrared, and appends their
+		/// names; a payload of another type makes the cast throw.
+		/// </summary>
+		public bool AddCommands (IDataObject dataObject)
+		{
+			if (dataObject == null) {
+				return false;
+			}
+			IEnumerator enumerator = ((ListBox.SelectedObjectCollection)dataObject.GetData (typeof(ListBox.SelectedObjectCollection))).GetEnumerator ();
+			try {
+				while (enumerator.MoveNext ()) {
+					// A non-Infrared item throws here, leaving earlier items already added.
+					Infrared infrared = (Infrared)enumerator.Current;
+					if (infrared != null) {
+						m_model.Commands.Add (infrared.Name);
+					}
+				}
+			} finally {
+				IDisposable disposable;
+				if ((disposable = (enumerator as IDisposable)) != null) {
+					disposable.Dispose ();
+				}
+			}
+			GC.KeepAlive (this);
+			return true;
+		}
+
+		public bool Execute ()
+		{
+			return true;
+		}
+
+		public Task GetModel ()
+		{
+			return m_model;
+		}
+
+		private void ExecuteWorker ()
+		{
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using System.ComponentModel;
+
+namespace MELVOBEX.Model
+{
+	/// <summary>
+	/// Bindable list of address strings; adds nothing beyond BindingList.
+	/// </summary>
+	[System.Reflection.DefaultMember("Item")]
+	public class AddressHistory : BindingList<String>
+	{
+		public AddressHistory() { }
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using System.ComponentModel;
+
+using MELVOBEX.Model.Val;
+
+namespace MELVOBEX.Model
+{
+	/// <summary>
+	/// A bindable list of Command objects, also used as the drag-and-drop payload type between
+	/// windows.
+	/// </summary>
+	[System.Reflection.DefaultMember("Item")]
+	public class CommandSet : BindingList<Command>
+	{
+
+		public CommandSet()
+		{
+		}
+
+		/// <summary>
+		/// Compares the exact runtime type, so a subclass of the given type does not count as a
+		/// match.
+		/// </summary>
+		public bool Contains(Type type)
+		{
+			foreach (Command c in this)
+			{
+				if (c.GetType() == type)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.ComponentModel;
+
+using MELVOBEX.Model.Val;
+
+namespace MELVOBEX.Model
+{
+	/// <summary>
+	/// Bindable list of Panel objects; adds nothing beyond BindingList.
+	/// </summary>
+	[System.Reflection.DefaultMember("Item")]
+	public class PanelSet : BindingList<Panel>
+	{
+		public PanelSet() { }
+	}
+}

@@ -1,0 +1,12 @@
+namespace MELVOBEX.Model.Val
+{
+    /// <summary>
+    /// Adds nothing beyond the base Command.
+    /// </summary>
+    public class AquosSerial : Command
+    {
+        public AquosSerial()
+        {
+        }
+    }
+}

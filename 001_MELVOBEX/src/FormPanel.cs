@@ -338,6 +338,40 @@ namespace MELVOBEX
             }
         }
 
+        /// <summary>
+        /// A placed button dragged with the left button on an editable panel is dragged as itself.
+        /// </summary>
+        private void btn_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && AllowDrop && btnResizing == null)
+            {
+                DoDragDrop((Button)sender, DragDropEffects.Move);
+            }
+        }
+
+        /// <summary>
+        /// Puts the shadow on the grid cell under the point; a dragged button keeps its grab margin.
+        /// </summary>
+        private void MoveButtonShadow(Button btn, Point clientPos)
+        {
+            if (btn != null)
+            {
+                clientPos.Offset(-grabMargin.X, -grabMargin.Y);
+            }
+            var cell = rw(clientPos);
+            panelButtonShadow.Location = new Point(cell.X * m_ctrl.GetGridSize(), cell.Y * m_ctrl.GetGridSize());
+            panelButtonShadow.Show();
+        }
+
+        /// <summary>
+        /// Pixels to grid cells.
+        /// </summary>
+        private Point rw(ValueType clientPoint)
+        {
+            var point = (Point)clientPoint;
+            return new Point(point.X / m_ctrl.GetGridSize(), point.Y / m_ctrl.GetGridSize());
+        }
+
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var btn = (Button)contextMenuButton.SourceControl;

@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using MELVOBEX.Model.Val;
+using TimeSpan = System.TimeSpan;
 
 namespace MELVOBEX
 {

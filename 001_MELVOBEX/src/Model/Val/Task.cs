@@ -150,4 +150,15 @@ namespace MELVOBEX.Model.Val
 			m_enabled = true;
 		}
 	}
+
+	public enum TaskType
+	{
+		OneTime
+	}
+
+	public enum TaskTimeUnit
+	{
+		Minutes,
+		Hours
+	}
 }

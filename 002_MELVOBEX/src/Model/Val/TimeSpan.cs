@@ -40,6 +40,11 @@ namespace MELVOBEX.Model.Val
             val = src;
         }
 
+        public TimeSpan(int hours, int minutes, int seconds)
+        {
+            val = new System.TimeSpan(hours, minutes, seconds);
+        }
+
         public TimeSpan(TimeSpan src)
         {
             val = src.val;

@@ -40,6 +40,15 @@ namespace MELVOBEX
             // A null resolver stops external DTDs and entities from being fetched.
             xmlReader.XmlResolver = null;
 
+            // Deserialize leaves the reader on the node after the element, which is checked
+            // without another Read.
+            bool consumed = false;
+            object Take(XmlSerializer serializer)
+            {
+                consumed = true;
+                return serializer.Deserialize(xmlReader);
+            }
+
             try
             {
                 // A do/while is used because Deserialize moves the reader past the element it
@@ -47,43 +56,44 @@ namespace MELVOBEX
                 // element just after a deserialized one would be skipped.
                 do
                 {
+                    consumed = false;
                     if (xmlReader.NodeType == XmlNodeType.Element)
                     {
                         if (xmlReader.Name == "Infrared")
                         {
                             if (command != null)
-                                command.Add((Command)(serializerCommand.Deserialize(xmlReader)));
+                                command.Add((Command)(Take(serializerCommand)));
                         }
                         else if (xmlReader.Name == "KeyEvent")
                         {
                             if (command != null)
-                                command.Add((Command)(serializerKeyEvent.Deserialize(xmlReader)));
+                                command.Add((Command)(Take(serializerKeyEvent)));
                         }
                         else if (xmlReader.Name == "ExtApp")
                         {
                             if (command != null)
-                                command.Add((Command)(serializerExtApp.Deserialize(xmlReader)));
+                                command.Add((Command)(Take(serializerExtApp)));
                         }
                         else if (xmlReader.Name == "MagicPacket")
                         {
                             if (command != null)
-                                command.Add((Command)(serializerMagicPacket.Deserialize(xmlReader)));
+                                command.Add((Command)(Take(serializerMagicPacket)));
                         }
 
                         else if (Panel.Check(xmlReader))
                         {
                             if (panel != null)
-                                panel.Add((Panel)(serializerPanel.Deserialize(xmlReader)));
+                                panel.Add((Panel)(Take(serializerPanel)));
                         }
                         else if (Macro.Check(xmlReader))
                         {
                             if (macro != null)
-                                macro.Add((Macro)(serializerMacro.Deserialize(xmlReader)));
+                                macro.Add((Macro)(Take(serializerMacro)));
                         }
                         else if (xmlReader.Name == "Timer")
                         {
                             if (timer != null)
-                                timer.Add((Timer)(serializerTimer.Deserialize(xmlReader)));
+                                timer.Add((Timer)(Take(serializerTimer)));
                         }
 
                         else if (xmlReader.Name == "Name")
@@ -96,7 +106,7 @@ namespace MELVOBEX
                         }
                     }
                 }
-                while (xmlReader.Read());
+                while (consumed || xmlReader.Read());
             }
             catch (Exception)
             {

@@ -13,6 +13,11 @@ namespace MELVOBEX
     /// </summary>
     public class CtrlInfrared : IDisposable
     {
+        public CtrlInfrared()
+        {
+            m_serialPort = new SerialPort();
+        }
+
         public enum Status
         {
             Ready,
@@ -63,11 +68,13 @@ namespace MELVOBEX
         /// 受信準備
         /// </summary>
         /// <param name="ret">リモコン信号データオブジェクト</param>
-        public void ReceivePrepare(Infrared ret)
+        public bool ReceivePrepare(Infrared ret)
         {
             // The object is only held here; it is cleared again when the receive guard is
             // disposed.
             receivingModel = ret;
+            endOfReceive = false;
+            return true;
         }
 
         /// <summary>
@@ -76,11 +83,126 @@ namespace MELVOBEX
         /// <remarks>
         /// タイムアウトせずに受信できたかの確認用
         /// </remarks>
-        public void CancelReceive()
+        public bool CancelReceive()
         {
             // Only sets the flag; the port stays open and the guard's dispose still does the
             // cleanup.
             endOfReceive = true;
+            return true;
+        }
+
+        /// <summary>
+        /// 受信開始: 準備したモデルのポートでユニットに受信させ、信号を待つ
+        /// </summary>
+        /// <returns>結果の状態テキスト</returns>
+        public string ReceiveStart()
+        {
+            Infrared model = receivingModel;
+            using (new StatusReceiveGuard(this))
+            {
+                string errMsg;
+                if (!OpenSerialPort(model.PortName, out errMsg))
+                {
+                    return "Receive failed : " + errMsg;
+                }
+                try
+                {
+                    if (!Request('r', 'Y'))
+                    {
+                        return "Receive failed : no answer";
+                    }
+                    DateTime limit = DateTime.Now.AddMilliseconds(m_serialPort.ReadTimeout);
+                    while (m_serialPort.BytesToRead == 0)
+                    {
+                        if (endOfReceive || limit < DateTime.Now)
+                        {
+                            m_serialPort.Write("c");
+                            return endOfReceive ? "Receive canceled" : "Receive timeout";
+                        }
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    if (m_serialPort.ReadByte() != 'S')
+                    {
+                        return "Receive failed : unexpected answer";
+                    }
+                    for (int idx = 0; idx < Infrared.COMMAND_SIZE; ++idx)
+                    {
+                        model.Push((byte)m_serialPort.ReadByte());
+                    }
+                    return m_serialPort.ReadByte() == 'E' ? "Receive done : " + model.PortName : "Receive failed : no end";
+                }
+                catch (TimeoutException ex)
+                {
+                    return "Receive failed : " + ex.Message;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 送信: コマンドのポートを開き、出力ポートへ 240 バイトを送る
+        /// </summary>
+        /// <returns>ユニットが送信完了を返したら true</returns>
+        public bool Execute(Infrared command)
+        {
+            string errMsg;
+            if (!OpenSerialPort(command.PortName, out errMsg))
+            {
+                Debug.WriteLine(errMsg);
+                return false;
+            }
+            try
+            {
+                if (!Request('t', 'Y') || !Request((char)('0' + command.OutPort), 'Y'))
+                {
+                    return false;
+                }
+                m_serialPort.Write(command.Get(), 0, (int)Infrared.COMMAND_SIZE);
+                return m_serialPort.ReadByte() == 'E';
+            }
+            catch (TimeoutException ex)
+            {
+                Debug.WriteLine(ex.Message);
+                return false;
+            }
+            finally
+            {
+                CloseSerialPort();
+            }
+        }
+
+        /// <summary>
+        /// 存在確認: ユニットが応答するか
+        /// </summary>
+        public bool Check(string portName)
+        {
+            string errMsg;
+            if (!OpenSerialPort(portName, out errMsg))
+            {
+                Debug.WriteLine(errMsg);
+                return false;
+            }
+            try
+            {
+                return Request('i', 'O');
+            }
+            catch (TimeoutException ex)
+            {
+                Debug.WriteLine(ex.Message);
+                return false;
+            }
+            finally
+            {
+                CloseSerialPort();
+            }
+        }
+
+        /// <summary>
+        /// 1 バイト送り、期待する応答か確かめる
+        /// </summary>
+        private bool Request(char request, char answer)
+        {
+            m_serialPort.Write(request.ToString());
+            return m_serialPort.ReadByte() == answer;
         }
 
         /// <summary>

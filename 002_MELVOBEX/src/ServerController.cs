@@ -436,6 +436,7 @@ namespace MELVOBEX
                     {
                         MemoryStream ms = new MemoryStream();
                         conf.GetDoc().Save(ms);
+                        ms.Seek(0, SeekOrigin.Begin);
                         cp.Send(ms);
                     }
                     break;
@@ -665,6 +666,15 @@ namespace MELVOBEX
             }
             GC.KeepAlive(this);
             return false;
+        }
+
+        /// <summary>
+        /// 指定したシリアルポートで赤外線ユニットが応答するか
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool TestSerialPort(string portName)
+        {
+            return ctrlInfrared.Check(portName);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

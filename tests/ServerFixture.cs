@@ -13,7 +13,9 @@ using Xunit;
 namespace MELVOBEX.Tests
 {
     /// <summary>
-    /// The server as FormMain joins it, on port 9995, with the infrared unit emulator on a pty.
+    /// The program started as it starts itself: FormMain loads the settings file beside the exe
+    /// (here the test runner) and starts the server on port 9995; the infrared unit emulator
+    /// answers on a pty.
     /// </summary>
     public class ServerFixture : IDisposable
     {
@@ -21,6 +23,7 @@ namespace MELVOBEX.Tests
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "melvobex-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Log = new List<string>();
         public readonly ServerController Server = ServerController.GetInstance();
+        public readonly FormMain Main;
         public readonly Process Unit;
         public string Port => Path.Combine(Dir, "ir");
 
@@ -29,15 +32,17 @@ namespace MELVOBEX.Tests
             Directory.CreateDirectory(Dir);
             Unit = Process.Start(new ProcessStartInfo(Path.Combine(Stubs, "irunit"), $"-p {Port} -l {Dir}/unit.log -s {Dir}/signal.bin") { UseShellExecute = false, RedirectStandardOutput = true });
             Unit.StandardOutput.ReadLine();
-            File.WriteAllText(Path.Combine(Dir, "MELVOBEX.xml"), $@"<MELVOBEX><LogLevel>2</LogLevel><ModelSet>
+            File.WriteAllText(Path.ChangeExtension(Environment.GetCommandLineArgs()[0], ".xml"), $@"<MELVOBEX><LogLevel>2</LogLevel><ModelSet>
 <Infrared><Name>TV on</Name><OutPort>3</OutPort><PortName>{Port}</PortName><Data>{new string('A', 480)}</Data></Infrared>
 <ExtApp><Name>Touch</Name><Path>/bin/sh</Path><Arg>-c ""echo ran >> {Dir}/touched""</Arg></ExtApp>
 <KeyEvent><Name>Play</Name><Keys><CShortcutKeyConfig>P, Control</CShortcutKeyConfig><CShortcutKeyConfig>Space</CShortcutKeyConfig></Keys><WindowClass>Player</WindowClass><WindowTitle>Movie</WindowTitle><UseTitle>true</UseTitle></KeyEvent>
 <Panel><Name>Living</Name><Scale>23</Scale></Panel>
 <Macro><Name>Evening</Name><Commands><Command>Touch</Command><Command>TV on</Command></Commands><Interval>1</Interval></Macro>
 </ModelSet></MELVOBEX>");
+            Main = new FormMain();
+            Main.Show();
+            // Requests are handled on the clients' threads, as the form would on its own.
             Server.SetHandler((idx, req) => Server.ProcessNetworkRequest(idx, req), Log.Add, status => { });
-            Assert.True(Server.Init(Path.Combine(Dir, "MELVOBEX.xml")));
         }
 
         public string UnitLog() => File.Exists(Path.Combine(Dir, "unit.log")) ? File.ReadAllText(Path.Combine(Dir, "unit.log")) : "";
@@ -71,7 +76,7 @@ namespace MELVOBEX.Tests
 
         public void Dispose()
         {
-            Server.Fin();
+            Main.Close();
             Unit.Kill();
         }
     }

@@ -5,5 +5,4 @@ cd "$(dirname "$0")/.."
 make -s -C stubs
 dotnet build tests/MELVOBEX_Tests.csproj -nologo -v q
 export LD_PRELOAD=$PWD/stubs/bin/libmodemlines.so LD_LIBRARY_PATH=$PWD/stubs/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}
-runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/MELVOBEX_Tests.dll
+xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/MELVOBEX_Tests.dll

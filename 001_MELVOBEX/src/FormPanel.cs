@@ -392,11 +392,17 @@ namespace MELVOBEX
         }
 
         /// <summary>
-        /// The selected button is read, but no property action follows.
+        /// Opens the selected button's properties; they can be changed only on an editable panel.
         /// </summary>
         private void propertyToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var btn = (Button)contextMenuButton.SourceControl;
+            if (btn != null)
+            {
+                var dlg = new DlgCommandButtonProperty(m_ctrl, btn.Handle);
+                dlg.SetEditable(AllowDrop);
+                dlg.ShowDialog(this);
+            }
         }
 
         /// <summary>

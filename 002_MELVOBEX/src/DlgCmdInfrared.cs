@@ -18,6 +18,30 @@ namespace MELVOBEX
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Fills the dialog from the first command; with several, the apply checkboxes start
+        /// unticked.
+        /// </summary>
+        public override void Init(List<Command> models)
+        {
+            foreach (Command model in models)
+            {
+                m_commands.Add((Infrared)model);
+            }
+            // Editable, so a port that is not listed can be typed.
+            comboBoxPortName.DropDownStyle = ComboBoxStyle.DropDown;
+            comboBoxPortName.Items.AddRange(System.IO.Ports.SerialPort.GetPortNames());
+            comboBoxPortName.Text = m_commands[0].PortName;
+            SetOutPort(m_commands[0].OutPort);
+            if (m_commands.Count == 1)
+            {
+                textName.Text = m_commands[0].Name;
+            }
+            chkSerialPort.Checked = (m_commands.Count == 1);
+            chkOutPort.Checked = (m_commands.Count == 1);
+            setEnableState();
+        }
+
         private void btnCancel_Click(object sender, EventArgs e)
         {
             Close();

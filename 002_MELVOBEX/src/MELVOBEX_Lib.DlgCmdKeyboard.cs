@@ -190,6 +190,75 @@ namespace MELVOBEX
             PerformLayout();
         }
 
+        public override void Init(System.Collections.Generic.List<Command> models)
+        {
+            KeyEvent model = (KeyEvent)models[0];
+            KeysConverter keysCnv = new KeysConverter();
+            textName.Text = model.Name;
+            textClass.Text = model.WindowClass;
+            textTitle.Text = model.WindowTitle;
+            chkTitle.Checked = model.UseTitle;
+            foreach (CShortcutKeyConfig key in model.Keys)
+            {
+                listKeys.Items.Add(keysCnv.ConvertToString((Keys)key));
+            }
+        }
+
+        void btnAdd_Click(object sender, EventArgs e)
+        {
+            if (textKey.Text != "")
+            {
+                listKeys.Items.Add(textKey.Text);
+            }
+        }
+
+        void btnOK_Click(object sender, EventArgs e)
+        {
+            if (ValidateCommandName(textName.Text) == false)
+            {
+                textName.Focus();
+                textName.SelectAll();
+                return;
+            }
+            KeyEvent model = (KeyEvent)m_models[0];
+            KeysConverter keysCnv = new KeysConverter();
+            model.Name = textName.Text;
+            model.WindowClass = textClass.Text;
+            model.WindowTitle = textTitle.Text;
+            model.UseTitle = chkTitle.Checked;
+            model.Keys.Clear();
+            foreach (string item in listKeys.Items)
+            {
+                CShortcutKeyConfig key = new CShortcutKeyConfig();
+                key.op_Assign((Keys)keysCnv.ConvertFromString(item));
+                model.Keys.Add(key);
+            }
+            DialogResult = System.Windows.Forms.DialogResult.OK;
+            Close();
+        }
+
+        /// <summary>
+        /// Ends the window pick: the window under the pointer gives its class and title.
+        /// </summary>
+        void DlgCmdKeyboard_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (!capturing)
+            {
+                return;
+            }
+            capturing = false;
+            ReleaseCapture();
+            Cursor.Current = Cursors.Default;
+            Point screen = PointToScreen(e.Location);
+            IntPtr hWnd = WindowFromPoint(new POINT { X = screen.X, Y = screen.Y });
+            System.Text.StringBuilder text = new System.Text.StringBuilder(256);
+            GetClassName(hWnd, text, text.Capacity);
+            textClass.Text = text.ToString();
+            text.Clear();
+            GetWindowText(hWnd, text, text.Capacity);
+            textTitle.Text = text.ToString();
+        }
+
         void DlgCmdKeyboard_Load(object sender, EventArgs e)
         {
         }

@@ -117,7 +117,7 @@ namespace MELVOBEX
 
 				ServerController ctrlNew = ServerController.GetInstance();
 				this.m_controller = ctrlNew;
-				this.m_controller.SetMode (ServerController.Mode.MAIN);
+				this.m_controller.SetMode (ServerController.Mode.Application);
 				this.m_controller.OnCommandSelectionChange += new OnCommandSelectionChangeHandler (this.OnCommandSelectionChange);
 				this.m_controller.SetHandler(new OnClientRequestHandler(this.OnClientRequest),
 					                         new OnChangeStatusTextHandler(this.OnStatusTextChange),
@@ -1197,13 +1197,13 @@ namespace MELVOBEX
 		}
 
         /// <summary>
-        /// STANDBY closes the receive dialog that menuInfraredSignal_Click opened. formMsg keeps
+        /// Ready closes the receive dialog that menuInfraredSignal_Click opened. formMsg keeps
         /// its reference after closing, so Close may run again on an already closed form.
         /// </summary>
         void OnChangeInfraredStatusInMain(CtrlInfrared.Status status)
         {
             switch( status ) {
-            case CtrlInfrared.Status.STANDBY:
+            case CtrlInfrared.Status.Ready:
                 if (null!=this.formMsg) {
                     this.formMsg.Close ();
                 }
@@ -1986,6 +1986,24 @@ namespace MELVOBEX
             }
 		}
 
+        /// <summary>
+        /// Shows the library's name, type and description, and imports it when confirmed.
+        /// </summary>
+        unsafe void menuImportLibrary_Click(object sender, System.EventArgs e)
+        {
+            if (openFileDialog1.ShowDialog (this) == DialogResult.OK) {
+                string xml = System.IO.File.ReadAllText (this.openFileDialog1.FileName);
+                string name, type, desc;
+                if (!ServerController.ParseLibraryXml (xml, &name, &type, &desc)) {
+                    MessageBox.Show ("Not a library file.");
+                } else if (MessageBox.Show (string.Format ("Name: {0}\nType: {1}\n\n{2}", name, type, desc),
+                                            "Import library", MessageBoxButtons.OKCancel) == DialogResult.OK) {
+                    this.m_controller.ImportXml (xml);
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
         void viewCmd_DataSourceChanged(object sender, System.EventArgs e)
         {
         }
@@ -2011,7 +2029,7 @@ namespace MELVOBEX
 
         /// <summary>
         /// A new infrared command is recorded only after its dialog is accepted. The receive dialog
-        /// is stored in formMsg before ReceiveStart, so a STANDBY status can close it.
+        /// is stored in formMsg before ReceiveStart, so a Ready status can close it.
         /// </summary>
         void menuInfraredSignal_Click(object sender, System.EventArgs e)
         {

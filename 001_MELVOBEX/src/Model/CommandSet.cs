@@ -10,8 +10,20 @@ namespace MELVOBEX.Model
 	/// windows.
 	/// </summary>
 	[System.Reflection.DefaultMember("Item")]
-	public class CommandSet : BindingList<Command>
+	public class CommandSet : BindingList<Command>, ITypedList
 	{
+		/// <summary>
+		/// Bound views show the properties every command has, whatever type comes first.
+		/// </summary>
+		public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+		{
+			return TypeDescriptor.GetProperties(typeof(Command));
+		}
+
+		public string GetListName(PropertyDescriptor[] listAccessors)
+		{
+			return typeof(Command).Name;
+		}
 
 		public CommandSet()
 		{

@@ -447,7 +447,8 @@ namespace MELVOBEX
                 btnResizing = btn;
                 ShowButtonShadow(btn);
 
-                Capture = true;
+                // Taken once the menu has closed, as closing it releases the capture.
+                BeginInvoke(new MethodInvoker(() => Capture = true));
                 Refresh();
             }
         }

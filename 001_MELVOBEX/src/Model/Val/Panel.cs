@@ -143,6 +143,17 @@ namespace MELVOBEX.Model.Val
 
 		public PanelButton()
 		{
+			init();
+		}
+
+		/// <summary>
+		/// A new button starts with an empty geometory, no shortcut and no keywords.
+		/// </summary>
+		private void init()
+		{
+			this.geometory = new Geometory();
+			this.ShortcutKey = new CShortcutKeyConfig();
+			this.Keywords = new string[0];
 		}
 	}
 
@@ -168,16 +179,6 @@ namespace MELVOBEX.Model.Val
 		public static bool Check(XmlReader reader)
 		{
 			return reader.Name == CommandButton.TAG_MAIN;
-		}
-
-		/// <summary>
-		/// Never called in this class, so a new CommandButton has a null geometory and ShortcutKey
-		/// until they are assigned.
-		/// </summary>
-		private void init()
-		{
-			this.geometory = new Geometory();
-			this.ShortcutKey = new CShortcutKeyConfig();
 		}
 	}
 

@@ -21,7 +21,7 @@ namespace MELVOBEX.Tests
             Assert.Same(f.Server.GetCommandSet(), Find<DataGridView>(f.Main, "viewCmd").DataSource);
             Assert.Same(f.Server.GetRSPanelSet(), Find<ListBox>(f.Main, "listPanel").DataSource);
             Assert.Same(f.Server.GetRSMacroSet(), Find<ListBox>(f.Main, "listMacro").DataSource);
-            Assert.Equal(new[] { "TV on", "Touch", "Play" }, f.Server.GetCommandSet().Take(3).Select(c => c.Name));
+            Assert.Equal(new[] { "TV on", "TV off", "Touch" }, f.Server.GetCommandSet().Take(3).Select(c => c.Name));
             Assert.Equal("Living", f.Server.GetRSPanelSet().Single().Name);
             Assert.Equal("Evening", f.Server.GetRSMacroSet().Single().Name);
             Assert.False(f.Server.IsLicensed());

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -34,10 +35,11 @@ namespace MELVOBEX.Tests
             Unit.StandardOutput.ReadLine();
             File.WriteAllText(Path.ChangeExtension(Environment.GetCommandLineArgs()[0], ".xml"), $@"<MELVOBEX><LogLevel>2</LogLevel><ModelSet>
 <Infrared><Name>TV on</Name><OutPort>3</OutPort><PortName>{Port}</PortName><Data>{new string('A', 480)}</Data></Infrared>
+<Infrared><Name>TV off</Name><OutPort>1</OutPort><PortName>{Port}</PortName><Data>{new string('C', 480)}</Data></Infrared>
 <ExtApp><Name>Touch</Name><Path>/bin/sh</Path><Arg>-c ""echo ran >> {Dir}/touched""</Arg></ExtApp>
 <KeyEvent><Name>Play</Name><Keys><CShortcutKeyConfig>P, Control</CShortcutKeyConfig><CShortcutKeyConfig>Space</CShortcutKeyConfig></Keys><WindowClass>Player</WindowClass><WindowTitle>Movie</WindowTitle><UseTitle>true</UseTitle></KeyEvent>
 <Panel><Name>Living</Name><Scale>23</Scale></Panel>
-<Macro><Name>Evening</Name><Commands><Command>Touch</Command><Command>TV on</Command></Commands><Interval>1</Interval></Macro>
+<Macro><Name>Evening</Name><Commands><Command>TV on</Command><Wait /><Command>TV off</Command></Commands><Interval>1</Interval></Macro>
 </ModelSet></MELVOBEX>");
             Main = new FormMain();
             Main.Show();
@@ -46,6 +48,8 @@ namespace MELVOBEX.Tests
         }
 
         public string UnitLog() => File.Exists(Path.Combine(Dir, "unit.log")) ? File.ReadAllText(Path.Combine(Dir, "unit.log")) : "";
+
+        public string[] Transmits() => UnitLog().Split('\n').Where(l => l.StartsWith("transmit")).Select(l => l.Substring(9, 6)).ToArray();
 
         public static bool WaitFor(Func<bool> done, int ms = 10000)
         {

@@ -31,13 +31,13 @@ namespace MELVOBEX.Tests
         [Fact]
         public void MacroOverTheNetworkSendsItsStepsInOrder()
         {
-            int before = TouchCount;
-            int sent = f.UnitLog().Split('\n').Count(l => l.StartsWith("transmit"));
+            int sent = f.Transmits().Length;
             var requester = new NetworkRequester("localhost");
             Assert.True(requester.Write(Controller.NETREQ_MACRO + ",Evening"));
             requester.CloseConnection();
-            Assert.True(ServerFixture.WaitFor(() => f.UnitLog().Split('\n').Count(l => l.StartsWith("transmit")) == sent + 1));
-            Assert.Equal(before + 1, TouchCount);
+            Assert.True(ServerFixture.WaitFor(() => f.Transmits().Length == sent + 2));
+            Assert.Equal(new[] { "port=3", "port=1" }, f.Transmits().Skip(sent));
+            Assert.EndsWith(string.Concat(Enumerable.Repeat("cc", 240)), f.UnitLog().TrimEnd());
         }
 
         [Fact]

@@ -414,6 +414,7 @@ namespace MELVOBEX
 			this.toolTip1.SetToolTip(this.btnNew, resources.GetString("btnNew.ToolTip"));
 			this.btnNew.UseVisualStyleBackColor = true;
 			this.btnNew.Click += new System.EventHandler(this.btnNewCommand_Click);
+			this.btnNew.ContextMenuStrip = this.menuNewCmd;
 			// 
 			// btnProperty
 			// 

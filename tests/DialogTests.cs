@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using MELVOBEX;
 using MELVOBEX.Model.Val;
 using Xunit;
+using static MELVOBEX.Tests.ServerFixture;
 using Panel = MELVOBEX.Model.Val.Panel;
 
 namespace MELVOBEX.Tests
@@ -12,8 +13,6 @@ namespace MELVOBEX.Tests
     [Collection("server")]
     public class DialogTests
     {
-        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
-
         static DlgCmd Open(params Command[] models)
         {
             var dlg = DlgCmd.create(models.ToList());

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using MELVOBEX;
 using MELVOBEX.Model.Val;
 using Xunit;
+using static MELVOBEX.Tests.ServerFixture;
 
 namespace MELVOBEX.Tests
 {
@@ -12,8 +13,6 @@ namespace MELVOBEX.Tests
     {
         readonly ServerFixture f;
         public MainTests(ServerFixture fixture) { f = fixture; }
-
-        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         [Fact]
         public void StartBindsTheListsToTheModelLoadedFromTheSettingsBesideTheProgram()

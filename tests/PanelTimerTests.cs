@@ -54,6 +54,8 @@ namespace MELVOBEX.Tests
             int sent = f.Transmits().Length;
             Assert.True(f.Server.GetCtrl(timer).Execute());
             Assert.True(timer.m_worker.Join(15000));
+            Assert.True(ServerFixture.WaitFor(() => f.Transmits().Length == sent + 3));
+            System.Threading.Thread.Sleep(1500);
             Assert.Equal(Enumerable.Repeat("port=1", 3), f.Transmits().Skip(sent));
             Assert.Contains(f.Log, l => l == "Timer[Soon] Waiting... completed.");
             Assert.False(timer.IsWorking());

@@ -31,7 +31,7 @@ namespace MELVOBEX.Tests
         public ServerFixture()
         {
             Directory.CreateDirectory(Dir);
-            Unit = Process.Start(new ProcessStartInfo(Path.Combine(Stubs, "irunit"), $"-p {Port} -l {Dir}/unit.log -s {Dir}/signal.bin") { UseShellExecute = false, RedirectStandardOutput = true });
+            Unit = Process.Start(new ProcessStartInfo(Path.Combine(Stubs, "irunit"), $"-p {Port} -l {Dir}/unit.log -s {Dir}/signal.bin -d 1500") { UseShellExecute = false, RedirectStandardOutput = true });
             Unit.StandardOutput.ReadLine();
             File.WriteAllText(Path.ChangeExtension(Environment.GetCommandLineArgs()[0], ".xml"), $@"<MELVOBEX><LogLevel>2</LogLevel><ModelSet>
 <Infrared><Name>TV on</Name><OutPort>3</OutPort><PortName>{Port}</PortName><Data>{new string('A', 480)}</Data></Infrared>
@@ -50,6 +50,8 @@ namespace MELVOBEX.Tests
         public string UnitLog() => File.Exists(Path.Combine(Dir, "unit.log")) ? File.ReadAllText(Path.Combine(Dir, "unit.log")) : "";
 
         public string[] Transmits() => UnitLog().Split('\n').Where(l => l.StartsWith("transmit")).Select(l => l.Substring(9, 6)).ToArray();
+
+        public static T Find<T>(System.Windows.Forms.Control form, string name) where T : System.Windows.Forms.Control => (T)form.Controls.Find(name, true).Single();
 
         public static bool WaitFor(Func<bool> done, int ms = 10000)
         {

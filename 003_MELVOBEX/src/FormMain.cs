@@ -366,6 +366,7 @@ namespace MELVOBEX
 			this.viewCmd.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.viewCmd_RowsAdded);
 			this.viewCmd.DragOver += new System.Windows.Forms.DragEventHandler(this.viewCmd_DragOver);
 			this.viewCmd.MouseMove += new System.Windows.Forms.MouseEventHandler(this.viewCmd_MouseMove);
+			this.viewCmd.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listData_MouseDown);
 			// 
 			// contextMenuCommand
 			// 
@@ -413,8 +414,7 @@ namespace MELVOBEX
 			this.btnNew.Name = "btnNew";
 			this.toolTip1.SetToolTip(this.btnNew, resources.GetString("btnNew.ToolTip"));
 			this.btnNew.UseVisualStyleBackColor = true;
-			this.btnNew.Click += new System.EventHandler(this.btnNewCommand_Click);
-			this.btnNew.ContextMenuStrip = this.menuNewCmd;
+			this.btnNew.Click += new System.EventHandler(this.btnNew_Click);
 			// 
 			// btnProperty
 			// 

@@ -127,6 +127,15 @@ namespace MELVOBEX.Tests
             Assert.Equal("Power", ctrlPanel.GetButtonLabel(handle));
             Assert.Equal(Keys.Control | Keys.F5, ctrlPanel.GetButtonShortcut(handle));
             Assert.Equal(new[] { "tv", "power" }, ctrlPanel.GetKeywords(handle));
+
+            // A panel that is not editable shows the shortcut without letting it change.
+            dlg = new DlgCommandButtonProperty(ctrlPanel, handle);
+            dlg.SetEditable(false);
+            dlg.Show();
+            Assert.True(Find<CheckBox>(dlg, "checkShortcut").Checked);
+            Assert.Equal(Keys.F5, Find<ComboBox>(dlg, "comboKey").SelectedItem);
+            Assert.False(Find<ComboBox>(dlg, "comboKey").Enabled);
+            dlg.Close();
         }
     }
 }

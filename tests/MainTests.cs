@@ -24,6 +24,12 @@ namespace MELVOBEX.Tests
             Assert.Equal("Living", f.Server.GetRSPanelSet().Single().Name);
             Assert.Equal("Evening", f.Server.GetRSMacroSet().Single().Name);
             Assert.False(f.Server.IsLicensed());
+
+            // The New button offers every command kind.
+            Find<Button>(f.Main, "btnNew").PerformClick();
+            var menu = (ContextMenuStrip)typeof(FormMain).GetField("menuNewCmd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f.Main);
+            Assert.True(menu.Visible);
+            menu.Close();
         }
 
         [Fact]

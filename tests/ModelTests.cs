@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -62,6 +63,28 @@ namespace MELVOBEX.Tests
             Assert.IsType<MagicPacket>(back.command[3]);
             Assert.IsType<MacroWait>(back.macro[0].Commands[1]);
             Assert.Equal(15, back.timer[0].Repeat.Minutes);
+        }
+
+        [Fact]
+        public void CompactXmlLosesNoFieldOrStepAndASmallerSetReplacesALargerOne()
+        {
+            var xml = "<MELVOBEX><Name>Living room</Name><Description>Lights</Description><ModelSet><Infrared><Name>Amp</Name><Data>" + new string('A', 480) + "</Data><PortName>/tmp/ir</PortName><OutPort>2</OutPort></Infrared>"
+                + "<Macro><Name>Evening</Name><Commands><Command>Amp</Command><Command>TV on</Command><Wait /><Command>Amp</Command></Commands><Interval>3</Interval></Macro><ExtApp><Name>Notes</Name></ExtApp></ModelSet></MELVOBEX>";
+            var stream = new MemoryStream();
+            stream.Write(Encoding.UTF8.GetBytes(xml), 0, Encoding.UTF8.GetByteCount(xml));
+            var set = new ModelSet();
+            Assert.True(set.Deserialize(stream));
+            var amp = (Infrared)set.command[0];
+            Assert.Equal(new object[] { "/tmp/ir", 2, "Notes" }, new object[] { amp.PortName, amp.OutPort, set.command[1].Name });
+            Assert.Equal(new[] { "Amp", "TV on", "(Wait)", "Amp" }, set.macro[0].Commands.Select(c => c.ToString()));
+            Assert.Equal(3, set.macro[0].Interval);
+
+            Assert.True(set.Serialize(stream));
+            var back = new ModelSet();
+            Assert.True(back.Deserialize(stream));
+            Assert.Equal(new[] { "Living room", "Lights" }, new[] { back.name, back.description });
+            Assert.True(new ModelSet().Serialize(stream));
+            Assert.True(back.Deserialize(stream));
         }
 
         [Fact]

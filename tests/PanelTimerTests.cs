@@ -59,6 +59,35 @@ namespace MELVOBEX.Tests
             Assert.Equal(Enumerable.Repeat("port=1", 3), f.Transmits().Skip(sent));
             Assert.Contains(f.Log, l => l == "Timer[Soon] Waiting... completed.");
             Assert.False(timer.IsWorking());
+
+            // A duration shorter than the repeat sends once and ends.
+            timer.Repeat = new TimeSpan(0, 0, 2);
+            timer.Duration = new TimeSpan(0, 0, 1);
+            Assert.True(f.Server.GetCtrl(timer).Execute());
+            Assert.True(timer.m_worker.Join(15000));
+            Assert.True(ServerFixture.WaitFor(() => f.Transmits().Length == sent + 4));
+        }
+
+        [Fact]
+        public void TimerFormClampsStoredHoursAndMacroFormReordersByDrag()
+        {
+            var timer = new Timer { Name = "Long", WaitTime = new TimeSpan(30, 0, 0) };
+            var form = new FormTimer(f.Server.GetCtrl(timer), f.Server);
+            form.Show();
+            Assert.Equal(23, ServerFixture.Find<NumericUpDown>(form, "numAfterHour").Value);
+            form.Close();
+
+            var macro = new Macro { Name = "Order" };
+            foreach (var name in new[] { "A", "B", "C" }) macro.Commands.Add(name);
+            var macroForm = new FormMacro(f.Server.GetCtrl(macro));
+            macroForm.Show();
+            var list = ServerFixture.Find<ListBox>(macroForm, "listCommands");
+            list.SetSelected(0, true);
+            var drop = list.PointToScreen(list.GetItemRectangle(2).Location + new Size(2, 2));
+            var args = new DragEventArgs(new DataObject(list.SelectedItems), 0, drop.X, drop.Y, DragDropEffects.All, DragDropEffects.Move);
+            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { args });
+            Assert.Equal(new object[] { "B", "A", "C" }, macro.Commands);
+            macroForm.Close();
         }
     }
 }

@@ -54,6 +54,8 @@ read -t 5 line <&3; printf 'COMMAND,Touch\r\n' >&3; sleep 0.5; printf 'COMMAND,F
             Marshal.FreeHGlobal((IntPtr)native.pointer);
             var app = (ExtApp)received.GetObject();
             Assert.Equal(new[] { "Lamp", "/bin/true", "-x" }, new[] { app.Name, app.Path, app.Arg });
+            // Only the library's model types are made from a message.
+            Assert.Null(new NetworkMessage { thisType = "System.String", content = "\"Lamp\"" }.GetObject());
         }
     }
 }

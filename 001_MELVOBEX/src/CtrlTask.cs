@@ -36,11 +36,11 @@ namespace MELVOBEX
 
 		/// <summary>
 		/// Expects a drag payload of ListBox selected items, each an Infrared, and appends their
-		/// names; a payload of another type makes the cast throw.
+		/// names; a payload without that format is refused.
 		/// </summary>
 		public bool AddCommands (IDataObject dataObject)
 		{
-			if (dataObject == null) {
+			if (dataObject == null || !dataObject.GetDataPresent (typeof(ListBox.SelectedObjectCollection))) {
 				return false;
 			}
 			IEnumerator enumerator = ((ListBox.SelectedObjectCollection)dataObject.GetData (typeof(ListBox.SelectedObjectCollection))).GetEnumerator ();

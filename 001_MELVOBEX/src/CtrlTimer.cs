@@ -62,7 +62,7 @@ namespace MELVOBEX
 				Debug.Print ("ERROR : Timer is working. force to abort");
 				MELVOBEX.Model.Val.Timer timer = m_model;
 				if (timer.IsWorking ()) {
-					timer.m_workerState.Set ();
+					timer.m_workerState?.Set ();
 				}
 			}
 			ThreadStart start = ExecuteWorker;
@@ -141,7 +141,7 @@ namespace MELVOBEX
 			if (m_model.IsWorking ()) {
 				MELVOBEX.Model.Val.Timer timer = m_model;
 				if (timer.IsWorking ()) {
-					timer.m_workerState.Set ();
+					timer.m_workerState?.Set ();
 				}
 			}
 			m_model.op_Assign (m_changes);
@@ -157,7 +157,7 @@ namespace MELVOBEX
 		public static void Abort (MELVOBEX.Model.Val.Timer model)
 		{
 			if (model.IsWorking ()) {
-				model.m_workerState.Set ();
+				model.m_workerState?.Set ();
 			}
 		}
 
@@ -173,21 +173,22 @@ namespace MELVOBEX
 				return;
 			}
 			TimerTask timerTask = new TimerTask (m_requester, m_model, ControlLog);
-			m_model.m_timer = timerTask.Start ();
+			System.Threading.Timer timer = m_model.m_timer = timerTask.Start ();
+			AutoResetEvent workerState = m_model.m_workerState;
 			UpdateList.Invoke (0);
 			ControlLog.Invoke (2, string.Format ("Timer[{0}] Waiting...", m_model.Name));
 			// Returns true when m_workerState is set by Abort or ApplyChanges, false when the
 			// TimerTask timeout elapses.
-			if (m_model.m_workerState.WaitOne (timerTask.GetTimeout (), false)) {
+			if (workerState.WaitOne (timerTask.GetTimeout (), false)) {
 				ControlLog.Invoke (2, string.Format ("Timer[{0}] Waiting... completed.", m_model.Name));
 			} else {
 				ControlLog.Invoke (2, string.Format ("Timer[{0}] Waiting... canceled.", m_model.Name));
 			}
-			m_model.m_timer.Dispose ();
-			m_model.m_timer = null;
-			// Clearing m_workerState after the wait means a later Abort or ApplyChanges must go
-			// through IsWorking before touching it.
-			m_model.m_workerState = null;
+			timer.Dispose ();
+			// Only this worker's own timer and state are cleared; a worker that Execute started
+			// meanwhile keeps its own. A later Abort or ApplyChanges reads m_workerState once.
+			Interlocked.CompareExchange (ref m_model.m_timer, null, timer);
+			Interlocked.CompareExchange (ref m_model.m_workerState, null, workerState);
 			UpdateList.Invoke (0);
 			ControlLog.Invoke (2, string.Format ("Timer[{0}] End", m_model.Name));
 			GC.KeepAlive (this);

@@ -177,8 +177,8 @@ namespace MELVOBEX
 				int newSelectedIndex;
 
 				// Each item is removed and re-inserted, so an item above the target shifts the
-				// target up by one.
-				foreach (Object item in sl)
+				// target up by one. The selection changes as items move, so a copy is walked.
+				foreach (Object item in new System.Collections.ArrayList(sl))
 				{
 					int currentTopIndex = this.listCommands.TopIndex;
 					newSelectedIndex = this.listCommands.Items.IndexOf(item);

@@ -202,6 +202,7 @@ namespace MELVOBEX
             m_ctrl.SetWindowSize(this.Size);
             m_ctrl.SetWindowLocation(this.Location);
             m_ctrl.SetHandle(null);
+            m_ctrl.OnPanelButtonChange -= new OnPanelButtonChangeHandler(OnPanelButtonChange);
         }
 
         /// <summary>

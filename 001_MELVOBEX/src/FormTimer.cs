@@ -94,11 +94,11 @@ namespace MELVOBEX
                 else if (dateTimeAt.MaxDate < m.InvokeTime) dateTimeAt.Value = dateTimeAt.MaxDate;
                 else dateTimeAt.Value = m.InvokeTime;
 
-                setAdjustedValue(numAfterHour, m.WaitTime.Hours);
+                setAdjustedValue(numAfterHour, (int)((System.TimeSpan)m.WaitTime).TotalHours);
                 setAdjustedValue(numAfterMinute, m.WaitTime.Minutes);
-                setAdjustedValue(numRepeatHour, m.Repeat.Hours);
+                setAdjustedValue(numRepeatHour, (int)((System.TimeSpan)m.Repeat).TotalHours);
                 setAdjustedValue(numRepeatMinute, m.Repeat.Minutes);
-                setAdjustedValue(numDurationHour, m.Duration.Hours);
+                setAdjustedValue(numDurationHour, (int)((System.TimeSpan)m.Duration).TotalHours);
                 setAdjustedValue(numDurationMinute, m.Duration.Minutes);
             }
             catch (ArgumentOutOfRangeException exception)

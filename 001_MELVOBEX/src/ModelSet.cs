@@ -117,18 +117,20 @@ namespace MELVOBEX
         }
 
         /// <summary>
-        /// Writes from the start of the stream without truncating it, so bytes left over from
-        /// longer earlier content remain past the new end.
+        /// Replaces the stream's content, so nothing of longer earlier content remains past the
+        /// new end.
         /// </summary>
         public bool Serialize(MemoryStream memoryStream)
         {
-            memoryStream.Seek(0, SeekOrigin.Begin);
+            memoryStream.SetLength(0);
 
             XmlTextWriter xmlWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
             xmlWriter.Formatting = Formatting.Indented;
 
             xmlWriter.WriteStartDocument();
             xmlWriter.WriteStartElement("ModelSet");
+            if (name != null) xmlWriter.WriteElementString("Name", name);
+            if (description != null) xmlWriter.WriteElementString("Description", description);
 
             XmlSerializerNamespaces xmlNameSpace = new XmlSerializerNamespaces();
             // An empty prefix mapped to this namespace keeps the default xsi and xsd declarations

@@ -45,7 +45,7 @@ namespace MELVOBEX
 				m_reader = new StreamReader ((Stream)stream, Encoding.UTF8);
 				m_writer = new StreamWriter ((Stream)stream, Encoding.UTF8);
 				string value = m_reader.ReadLine ();
-				System.Diagnostics.Debug.WriteLine ("{0}", value);
+				System.Diagnostics.Debug.WriteLine (value);
 				// A null line means the server closed before greeting.
 				if (value == null || !value.Equals (Controller.NETREQ_READY)) {
 					CloseConnection ();
@@ -53,6 +53,11 @@ namespace MELVOBEX
 				}
 			} catch (SocketException ex) {
 				MessageBox.Show (ex.Message);
+				return false;
+			} catch (IOException ex) {
+				// The server reset the connection before or while greeting.
+				System.Diagnostics.Debug.WriteLine (ex.Message);
+				CloseConnection ();
 				return false;
 			}
 			GC.KeepAlive (this);
@@ -164,8 +169,8 @@ namespace MELVOBEX
 		}
 
 		/// <summary>
-		/// Requests the command list and copies each line into memoryStream until NETREQ_END_LIST
-		/// or end of stream, then rewinds it for the caller.
+		/// Requests the command list and copies each line into memoryStream until NETREQ_END_LIST,
+		/// then rewinds it for the caller.
 		/// </summary>
 		public bool Reload (MemoryStream memoryStream)
 		{
@@ -194,8 +199,9 @@ namespace MELVOBEX
 						num++;
 						continue;
 					}
+					// A stream that closes before the end-of-list line is a failed reload.
 					if (m_reader.EndOfStream) {
-						break;
+						return false;
 					}
 					text = m_reader.ReadLine ();
 					System.Diagnostics.Debug.WriteLine (DateTime.UtcNow + " " + System.Reflection.MethodBase.GetCurrentMethod ().Name + " end ReadLine : " + text);

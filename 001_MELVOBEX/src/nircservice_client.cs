@@ -101,8 +101,8 @@ namespace MELVOBEX
                     if (0 < repeatInterval)
                     {
                         // The count is whole repeats in the duration, e.g. 2 hours at a 30-minute
-                        // repeat gives 4; a duration shorter than the repeat gives 0.
-                        repeatCount = ((int?)m_model.Duration.TotalMilliseconds ?? 0) / repeatInterval;
+                        // repeat gives 4; a duration shorter than the repeat still sends once.
+                        repeatCount = Math.Max(1, (int)(m_model.Duration.TotalMilliseconds / repeatInterval));
                     }
                 }
                 else
@@ -117,8 +117,9 @@ namespace MELVOBEX
             firstTime = DateTime.Now.Add(interval);
             ControlLog(2, ToString());
             // Waiting limit: first delay plus all repeats plus 600000 ms, e.g. 60000 + 3 × 300000
-            // + 600000 = 1560000 ms.
-            Timeout = (repeatCount < 0) ? -1 : (firstTimerInterval + repeatCount * repeatInterval + 600000); //10min
+            // + 600000 = 1560000 ms; a limit past int milliseconds waits without one.
+            long limit = firstTimerInterval + (long)repeatCount * repeatInterval + 600000; //10min
+            Timeout = (repeatCount < 0 || int.MaxValue < limit) ? -1 : (int)limit;
             return (new System.Threading.Timer(timerDelegate, m_model.m_workerState, firstTimerInterval, repeatInterval));
         }
         public int GetTimeout()
@@ -137,12 +138,24 @@ namespace MELVOBEX
                 requester = new NetworkRequester("localhost");
                 tmprequester = true;
             }
-            currentCount++;
-            ControlLog.Invoke(2, string.Format("Timer[{0}] Invoke sending[{1}]:{2}", m_model.Name, currentCount, m_model.Command));
-            requester.Send(m_model.Command);
-            if (tmprequester) requester.CloseConnection();
-            // Only a positive repeatCount ends the run; 0 and -1 never set the event.
-            if (0 < repeatCount && repeatCount <= currentCount)
+            // Callbacks may overlap when a send outlasts the period, so the count is taken
+            // atomically and a shared requester sends one line at a time.
+            int count = Interlocked.Increment(ref currentCount);
+            ControlLog.Invoke(2, string.Format("Timer[{0}] Invoke sending[{1}]:{2}", m_model.Name, count, m_model.Command));
+            try
+            {
+                lock (requester) requester.Send(m_model.Command);
+            }
+            catch (Exception ex)
+            {
+                ControlLog.Invoke(1, string.Format("Timer[{0}] {1}", m_model.Name, ex.Message));
+            }
+            finally
+            {
+                if (tmprequester) requester.CloseConnection();
+            }
+            // Only a positive repeatCount ends the run; -1 never sets the event.
+            if (0 < repeatCount && repeatCount <= count)
             {
                 (stateInfo as AutoResetEvent)?.Set();
             }

@@ -40,8 +40,8 @@ namespace MELVOBEX
             // 設定を保存する
             string configFilePath = this.GetStdConfigFilePath();
 
-            // Only a missing file is caught here; a malformed config or a failed save propagates,
-            // and then the connection is never closed.
+            // A missing or malformed config or a failed save is only logged, so the connection is
+            // still closed.
             try
             {
                 // コンフィグファイルのXMLドキュメント
@@ -110,7 +110,7 @@ namespace MELVOBEX
 
                 doc.Save(configFilePath);
             }
-            catch (FileNotFoundException e)
+            catch (Exception e)
             {
                 Debug.Print(e.ToString());
             }
@@ -293,7 +293,16 @@ namespace MELVOBEX
             doc = new XmlDocument();
             // External entities and DTDs are not resolved for server-supplied XML.
             doc.XmlResolver = null;
-            doc.Load(memoryStream);
+            try
+            {
+                doc.Load(memoryStream);
+            }
+            catch (XmlException e)
+            {
+                // A list that is cut off or not XML is a failed reload, like a failed transfer.
+                Debug.Print(e.ToString());
+                return false;
+            }
             // Command->Nameと言うノードがあったら旧形式ファイルと判定する
             XmlNode node = doc.SelectSingleNode("//RSCommand/Command/Name");
 
@@ -396,8 +405,9 @@ namespace MELVOBEX
                     }
                     else
                     {
-                        // 接続できなかった。
-                        this.m_addressHistory.Add(remoteSettingNode.InnerText);
+                        // 接続できなかった。ConnectTo has already put the address first in the history.
+                        if (!this.m_addressHistory.Contains(remoteSettingNode.InnerText))
+                            this.m_addressHistory.Add(remoteSettingNode.InnerText);
                     }
                 }
 

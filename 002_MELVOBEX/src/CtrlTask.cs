@@ -38,10 +38,10 @@ namespace MELVOBEX
         /// </summary>
         public bool AddCommands(IDataObject dataObject)
         {
-            if(dataObject == null)
+            // A payload without that format is refused.
+            if(dataObject == null || !dataObject.GetDataPresent(typeof(ListBox.SelectedObjectCollection)))
                 return false;
 
-            // A payload without that format yields null here and throws NullReferenceException.
             foreach(Infrared command in (ListBox.SelectedObjectCollection)dataObject.GetData(typeof(ListBox.SelectedObjectCollection)))
             {
                 if(command != null)

@@ -79,8 +79,8 @@ namespace MELVOBEX
         // Validate command name
         public bool ValidateCommandName(string newName)
         {
-            // Set counterpart
-            ServerController serverController = (ServerController)this.m_controller;
+            // Set counterpart; a dialog made without create has none and uses the program's own.
+            ServerController serverController = (ServerController)(this.m_controller ?? ServerController.GetInstance());
 
             // Case of single model
             if (m_models.Count == 1)

@@ -425,35 +425,31 @@ namespace MELVOBEX
             }
 
             // ショートカットキーを設定
-            if (this.checkShortcut.Enabled == true)
+            // The stored shortcut is shown in view mode too, when SetEditable(false) ran before the
+            // form loads.
+            Keys key = this.m_controller.GetButtonShortcut(this.m_btnHandle);
+            if (key != Keys.None)
             {
-                // This is reached only while the shortcut checkbox is enabled. If
-                // SetEditable(false) runs before the form loads, the stored shortcut is not read
-                // and the checkbox keeps its designer state.
-                Keys key = this.m_controller.GetButtonShortcut(this.m_btnHandle);
-                if (key != Keys.None)
-                {
-                    this.checkShortcut.Checked = true;
-                    // The modifier rows are found by their text, so the resource strings for
-                    // chkListModifier.Items must be exactly "Alt", "Ctrl" and "Shift". Otherwise
-                    // IndexOf returns -1 and SetItemChecked throws ArgumentOutOfRangeException.
-                    this.chkListModifier.SetItemChecked(
-                        this.chkListModifier.Items.IndexOf("Alt"), (key & Keys.Alt) != 0 ? true : false);
-                    this.chkListModifier.SetItemChecked(
-                        this.chkListModifier.Items.IndexOf("Ctrl"), (key & Keys.Control) != 0 ? true : false);
-                    this.chkListModifier.SetItemChecked(
-                        this.chkListModifier.Items.IndexOf("Shift"), (key & Keys.Shift) != 0 ? true : false);
-                    // Strips the modifier bits to get the base key, e.g. Keys.Control | Keys.Shift
-                    // | Keys.F5 gives Keys.F5, which matches an entry in the combo list.
-                    Keys standardKey = key & ~Keys.Control & ~Keys.Alt & ~Keys.Shift;
-                    this.comboKey.SelectedItem = standardKey;
-                }
-                else
-                {
-                    // Unchecking here leads updateShortcutKeyEnabledState to disable the modifier
-                    // list and key combo when no shortcut is stored.
-                    this.checkShortcut.Checked = false;
-                }
+                this.checkShortcut.Checked = true;
+                // The modifier rows are found by their text, so the resource strings for
+                // chkListModifier.Items must be exactly "Alt", "Ctrl" and "Shift". Otherwise
+                // IndexOf returns -1 and SetItemChecked throws ArgumentOutOfRangeException.
+                this.chkListModifier.SetItemChecked(
+                    this.chkListModifier.Items.IndexOf("Alt"), (key & Keys.Alt) != 0 ? true : false);
+                this.chkListModifier.SetItemChecked(
+                    this.chkListModifier.Items.IndexOf("Ctrl"), (key & Keys.Control) != 0 ? true : false);
+                this.chkListModifier.SetItemChecked(
+                    this.chkListModifier.Items.IndexOf("Shift"), (key & Keys.Shift) != 0 ? true : false);
+                // Strips the modifier bits to get the base key, e.g. Keys.Control | Keys.Shift
+                // | Keys.F5 gives Keys.F5, which matches an entry in the combo list.
+                Keys standardKey = key & ~Keys.Control & ~Keys.Alt & ~Keys.Shift;
+                this.comboKey.SelectedItem = standardKey;
+            }
+            else
+            {
+                // Unchecking here leads updateShortcutKeyEnabledState to disable the modifier
+                // list and key combo when no shortcut is stored.
+                this.checkShortcut.Checked = false;
             }
 
             // キーワードを設定
@@ -519,9 +515,9 @@ namespace MELVOBEX
         private void updateShortcutKeyEnabledState()
         {
             // Both controls follow the checkbox, so a key and modifiers can be chosen only while a
-            // shortcut is turned on.
-            this.chkListModifier.Enabled = this.checkShortcut.Checked;
-            this.comboKey.Enabled = this.checkShortcut.Checked;
+            // shortcut is turned on and the dialog is editable.
+            this.chkListModifier.Enabled = this.checkShortcut.Checked && this.checkShortcut.Enabled;
+            this.comboKey.Enabled = this.checkShortcut.Checked && this.checkShortcut.Enabled;
         }
 
         /// <summary>

@@ -291,23 +291,20 @@ namespace MELVOBEX
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // With no model given the dialog creates a new one and skips name validation; an
-            // existing model's name is checked first.
+            // With no model given the dialog creates a new one; either way the name is checked
+            // first.
             if(m_models == null)
             {
                 m_models = new List<Command>();
                 m_models.Add(new ExtApp());
             }
-            else
+            // On an invalid name the dialog stays open with the name selected for correction.
+            if(!ValidateCommandName(textName.Text))
             {
-                // On an invalid name the dialog stays open with the name selected for correction.
-                if(!ValidateCommandName(textName.Text))
-                {
-                    this.textName.Focus();
-                    this.textName.SelectAll();
-                    GC.KeepAlive(this);
-                    return;
-                }
+                this.textName.Focus();
+                this.textName.SelectAll();
+                GC.KeepAlive(this);
+                return;
             }
             
             ExtApp model = (ExtApp)m_models[0];

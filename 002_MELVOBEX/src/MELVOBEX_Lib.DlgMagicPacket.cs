@@ -388,8 +388,16 @@ namespace MELVOBEX
         #region イベントハンドラ
         void btnOK_Click(object sender, EventArgs e)
         {
-            // Entry 0 is the command being edited, or null for a new one.
+            // Entry 0 is the command being edited, or null for a new one; the name is checked
+            // for both.
             MagicPacket model = (MagicPacket)m_models[0];
+            if (ValidateCommandName(textName.Text) == false)
+            {
+                textName.Focus();
+                textName.SelectAll();
+                GC.KeepAlive(this);
+                return;
+            }
             if (model == null)
             {
                 model = new MagicPacket();
@@ -397,16 +405,6 @@ namespace MELVOBEX
             }
             else
             {
-                // The name check runs only when editing an existing command; a new one takes the
-                // typed name as is.
-                if (ValidateCommandName(textName.Text) == false)
-                {
-                    textName.Focus();
-                    textName.SelectAll();
-                    GC.KeepAlive(this);
-                    return;
-                }
-
                 model.Name = textName.Text;
             }
 
@@ -464,9 +462,9 @@ namespace MELVOBEX
             // Quotes are stripped and the host wrapped in one pair, so it reaches the tool as a
             // single argument even when empty or containing spaces.
             psInfo.Arguments = "\"" + (textHost.Text ?? "").Replace("\"", "") + "\"";
-            Process p = Process.Start(psInfo);
             // Blocks until the tool closes its output.
-            text = p.StandardOutput.ReadToEnd();
+            using (Process p = Process.Start(psInfo))
+                text = p.StandardOutput.ReadToEnd();
 
             // Output is read as six pairs each followed by one separator, e.g. "00-1A-2B-3C-4D-5E"
             // puts pairs at offsets 0, 3, 6, 9, 12 and 15. It must be longer than those 17

@@ -37,6 +37,9 @@ namespace MELVOBEX
             XmlTextReader reader = new XmlTextReader(memoryStream);
             // No resolver, so external entities and DTDs in the settings are not fetched.
             reader.XmlResolver = null;
+            // A content read leaves the reader on the next node, which is looked at before
+            // another Read.
+            bool consumed;
 
             try
             {
@@ -44,6 +47,7 @@ namespace MELVOBEX
                 // until read.
                 do
                 {
+                    consumed = false;
                     if (reader.NodeType == XmlNodeType.Element)
                     {
                         if (reader.Name == "Infrared")
@@ -51,8 +55,9 @@ namespace MELVOBEX
                             if (command != null)
                             {
                                 // Deserialize consumes the whole element and leaves the reader on
-                                // the next node; the loop's Read then moves once more.
+                                // the next node.
                                 Command obj = (Command)serializerCommand.Deserialize(reader);
+                                consumed = true;
                                 command.Add(obj);
                             }
                         }
@@ -61,6 +66,7 @@ namespace MELVOBEX
                             if (command != null)
                             {
                                 Command obj = (Command)serializerKeyEvent.Deserialize(reader);
+                                consumed = true;
                                 command.Add(obj);
                             }
                         }
@@ -69,6 +75,7 @@ namespace MELVOBEX
                             if (command != null)
                             {
                                 Command obj = (Command)serializerExtApp.Deserialize(reader);
+                                consumed = true;
                                 command.Add(obj);
                             }
                         }
@@ -77,6 +84,7 @@ namespace MELVOBEX
                             if (command != null)
                             {
                                 Command obj = (Command)serializerMagicPacket.Deserialize(reader);
+                                consumed = true;
                                 command.Add(obj);
                             }
                         }
@@ -85,6 +93,7 @@ namespace MELVOBEX
                             if (panel != null)
                             {
                                 MELVOBEX.Model.Val.Panel obj = (MELVOBEX.Model.Val.Panel)serializerPanel.Deserialize(reader);
+                                consumed = true;
                                 panel.Add(obj);
                             }
                         }
@@ -93,6 +102,7 @@ namespace MELVOBEX
                             if (macro != null)
                             {
                                 MELVOBEX.Model.Val.Macro obj = (MELVOBEX.Model.Val.Macro)serializerMacro.Deserialize(reader);
+                                consumed = true;
                                 macro.Add(obj);
                             }
                         }
@@ -101,6 +111,7 @@ namespace MELVOBEX
                             if (timer != null)
                             {
                                 MELVOBEX.Model.Val.Timer obj = (MELVOBEX.Model.Val.Timer)serializerTimer.Deserialize(reader);
+                                consumed = true;
                                 timer.Add(obj);
                             }
                         }
@@ -114,7 +125,7 @@ namespace MELVOBEX
                             description = reader.ReadString();
                         }
                     }
-                } while (reader.Read());
+                } while (consumed || reader.Read());
             }
             catch (Exception)
             {
@@ -129,21 +140,22 @@ namespace MELVOBEX
         // Save model to memory stream
         public Boolean Serialize(MemoryStream memoryStream)
         {
-            // Writes from the start but does not truncate, so a reused stream may keep old
-            // trailing bytes.
-            memoryStream.Seek(0, SeekOrigin.Begin);
+            // Replaces the stream's content, so a reused stream keeps no old trailing bytes.
+            memoryStream.SetLength(0);
             XmlTextWriter xmlWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
             xmlWriter.Formatting = Formatting.Indented;
             xmlWriter.WriteStartDocument();
             xmlWriter.WriteStartElement("ModelSet");
+            if (name != null) xmlWriter.WriteElementString("Name", name);
+            if (description != null) xmlWriter.WriteElementString("Description", description);
             
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             // Maps the default prefix to this namespace so items are written without extra xmlns
             // prefixes.
             ns.Add("", "http://MELVOBEX.example");
 
-            // Output order is commands, panels, macros, timers; tasks and the name and description
-            // are not written here.
+            // Output order is name, description, commands, panels, macros, timers; tasks are not
+            // written here.
             try
             {
                 // 1) Commands

@@ -44,10 +44,10 @@ namespace MELVOBEX
                 m_reader = new StreamReader(stream, Encoding.UTF8);
                 m_writer = new StreamWriter(stream, Encoding.UTF8);
                 str = m_reader.ReadLine();
-                Debug.WriteLine("{0}", str);
+                Debug.WriteLine(str);
                 // The server must greet with the ready line before anything is sent; any other
-                // first line drops the connection and reports failure.
-                if (!str.Equals(Controller.NETREQ_READY))
+                // first line, or none, drops the connection and reports failure.
+                if (str == null || !str.Equals(Controller.NETREQ_READY))
                 {
                     CloseConnection();
                     return false;
@@ -55,9 +55,14 @@ namespace MELVOBEX
             }
             catch (SocketException ex)
             {
-                // Only SocketException is caught here, so an IOException while reading the
-                // greeting reaches the caller.
                 MessageBox.Show(ex.Message);
+                return false;
+            }
+            catch (IOException ex)
+            {
+                // The server reset the connection before or while greeting.
+                Debug.WriteLine(ex.Message);
+                CloseConnection();
                 return false;
             }
             GC.KeepAlive(this);
@@ -223,11 +228,10 @@ namespace MELVOBEX
                     }
                     else
                     {
-                        // A closed stream ends the loop early; the method then returns true with
-                        // whatever lines were copied.
+                        // A stream that closes before the end-of-list line is a failed reload.
                         if (m_reader.EndOfStream)
                         {
-                            break;
+                            return false;
                         }
                         str = m_reader.ReadLine();
                         Debug.WriteLine(System.DateTime.UtcNow + " " + System.Reflection.MethodBase.GetCurrentMethod().Name + " end ReadLine : " + str);

@@ -166,8 +166,7 @@ namespace MELVOBEX
         [return: MarshalAs(UnmanagedType.U1)]
         public bool Import(string fileName)
         {
-            StreamReader sr = new StreamReader(fileName);
-            bool fSts = ImportXml(sr.ReadToEnd());
+            bool fSts = ImportXml(File.ReadAllText(fileName));
             GC.KeepAlive(this);
             return fSts;
         }
@@ -1022,6 +1021,7 @@ namespace MELVOBEX
                                 {
                                     m_statusTextChangeHandler?.Invoke(strMsg);
                                 }
+                                Monitor.Exit(this);
                                 break;
                             }
 
@@ -1053,6 +1053,7 @@ namespace MELVOBEX
                 }
                 catch (Exception e)
                 {
+                    if (Monitor.IsEntered(this)) Monitor.Exit(this);
                     string st = "[" + m_idx + "]" + MethodBase.GetCurrentMethod().Name + " Caught exception in ProcessMessage LOOP " +
                                                 e.Message + "\r\n" + e.StackTrace;
                     if (m_logLevel >= 1)
@@ -1060,6 +1061,8 @@ namespace MELVOBEX
                         m_statusTextChangeHandler?.Invoke(st);
                     }
                 }
+                // The client is done with, so its socket is closed.
+                m_server.Close();
 
                 string str2 = "[" + m_idx + "]" + MethodBase.GetCurrentMethod().Name + " exit";
                 if (m_logLevel >= 3)

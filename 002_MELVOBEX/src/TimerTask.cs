@@ -70,8 +70,8 @@ namespace MELVOBEX
                 {
                     if(0 < period)
                     {
-                        //繰り返し回数指定
-                        repeatCount = (int)m_model.Duration.TotalMilliseconds / period;
+                        //繰り返し回数指定 (a duration shorter than the repeat still sends once)
+                        repeatCount = Math.Max(1, (int)(m_model.Duration.TotalMilliseconds / period));
                     }
                 }
                 else
@@ -95,8 +95,10 @@ namespace MELVOBEX
             else
             {
                 // Deadline for waiting on the handle: first delay plus all repeats plus a
-                // 10-minute margin, e.g. 5 s + 3 × 60 s + 600 s = 785 000 ms.
-                Timeout = dueMSTime + repeatCount * period + 10 * 60 * 1000; // 最後の設定待機時間10分
+                // 10-minute margin, e.g. 5 s + 3 × 60 s + 600 s = 785 000 ms; one past int
+                // milliseconds waits without a deadline.
+                long deadline = dueMSTime + (long)repeatCount * period + 10 * 60 * 1000; // 最後の設定待機時間10分
+                Timeout = (int.MaxValue < deadline) ? -1 : (int)deadline;
             }
             return timer;
         }
@@ -120,16 +122,28 @@ namespace MELVOBEX
             {
                 requester = m_requester;
             }
-            ++currentCount;
-            ControlLog(2, string.Format("Timer[{0}] Invoke sending[{1}]:{2}", m_model.Name, currentCount, m_model.Command));
-            requester.Send(m_model.Command);
-            if(m_requester == null)
+            // Callbacks may overlap when a send outlasts the period, so the count is taken
+            // atomically and a shared requester sends one line at a time.
+            int count = Interlocked.Increment(ref currentCount);
+            ControlLog(2, string.Format("Timer[{0}] Invoke sending[{1}]:{2}", m_model.Name, count, m_model.Command));
+            try
             {
-                requester.CloseConnection();
+                lock(requester) requester.Send(m_model.Command);
+            }
+            catch(Exception ex)
+            {
+                ControlLog(1, string.Format("Timer[{0}] {1}", m_model.Name, ex.Message));
+            }
+            finally
+            {
+                if(m_requester == null)
+                {
+                    requester.CloseConnection();
+                }
             }
             // The handle is set once the planned count is reached; the timer itself is not stopped
             // here.
-            if(0 < repeatCount && repeatCount <= currentCount)
+            if(0 < repeatCount && repeatCount <= count)
             {
                 var autoEvent = stateInfo as AutoResetEvent;
                 if(autoEvent != null)

@@ -1106,6 +1106,7 @@ namespace MELVOBEX
                         this.m_controller.ResetItem (c);
                     }
                 }
+                dlg.Dispose ();
             }
             GC.KeepAlive(this);
         }
@@ -1926,6 +1927,7 @@ namespace MELVOBEX
             if (DialogResult.OK == result) {
                 this.m_controller.AddCommand(d.m_models[0]);
             }
+            d.Dispose ();
             GC.KeepAlive(this);
             return result;
         }
@@ -2041,6 +2043,7 @@ namespace MELVOBEX
                 f.Init (this.m_controller);
                 this.m_controller.ReceiveStart (cmd);
                 f.ShowDialog (this);
+                f.Dispose ();
             }
         }
 

@@ -83,11 +83,21 @@ namespace MELVOBEX.Model
 
             return false;
         }
+        /// <summary>
+        /// Only model types of this library are resolved, so a received message cannot name any
+        /// other type to be created; any other name gives null and the message is refused.
+        /// </summary>
         public new Type GetType()
         {
-            Type    type = Type.GetType(thisType);
+            Type    type = ModelType(thisType);
 
             return type;
+        }
+        private static Type ModelType(string name)
+        {
+            Type    type = string.IsNullOrEmpty(name) ? null : typeof(NetworkMessage).Assembly.GetType(name);
+
+            return (type?.Namespace ?? "").StartsWith("MELVOBEX.Model") ? type : null;
         }
         public void AddKnownType(System.Type type)
         {
@@ -98,7 +108,7 @@ namespace MELVOBEX.Model
             List<Type>  knownTypes = new List<Type>();
 
             foreach (string item in this.knownTypes) {
-                knownTypes.Add(Type.GetType(item));
+                knownTypes.Add(ModelType(item));
             }
 
             return knownTypes;

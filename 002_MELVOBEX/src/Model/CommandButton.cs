@@ -105,11 +105,15 @@ namespace MELVOBEX.Model
              */
             bool result = false;
             List<String> keywordList = null;
+            // A content read leaves the reader on the next node, which is looked at before
+            // another Read.
+            bool consumed;
 
             keywordList = new List<String>();
 
             do
             {
+                consumed = false;
                 switch (reader.NodeType)
                 {
                     case XmlNodeType.Element:
@@ -119,26 +123,31 @@ namespace MELVOBEX.Model
                         if (reader.Name == "Command")
                         {
                             this.command = reader.ReadElementContentAsString();
+                            consumed = true;
                         }
                         else if (Geometory.Check(reader))
                         {
                             // The Geometory constructor advances the reader past the Geometory
                             // element.
                             this.geometory = new Geometory(reader);
+                            consumed = true;
                         }
                         else if (reader.Name == "Label")
                         {
                             this.label = reader.ReadElementContentAsString();
+                            consumed = true;
                         }
                         else if (reader.Name == "Shortcut")
                         {
                             ShortcutKey = CShortcutKeyConfig.translate(reader.ReadElementContentAsString());
+                            consumed = true;
                         }
                         else if (reader.Name == "Keyword")
                         {
                             // Keywords are collected here and copied to the array only once the
                             // closing PanelButton tag is reached.
                             keywordList.Add(reader.ReadElementContentAsString());
+                            consumed = true;
                         }
 
                         break;
@@ -164,7 +173,7 @@ namespace MELVOBEX.Model
                         break;
                 }
             }
-            while (reader.Read());
+            while (consumed || reader.Read());
 
             // False means the stream ended before the closing PanelButton tag.
             return result;

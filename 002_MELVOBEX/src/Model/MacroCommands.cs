@@ -16,15 +16,17 @@ namespace MELVOBEX.Model {
 		/// the caller resumes on the next sibling.
 		/// </summary>
 		public virtual void ReadXml(XmlReader reader) {
+			// A content read leaves the reader on the next node, which is looked at before
+			// another Read.
+			bool consumed;
 			//Process captured data
 			do {
+				consumed = false;
 				switch(reader.NodeType) {
 					case XmlNodeType.Element:
 						if(reader.Name == "Command") {
-							// ReadElementContentAsString already moves the reader past the
-							// element, so the following Read in the loop condition can skip one
-							// node.
 							Add(reader.ReadElementContentAsString());
+							consumed = true;
 						} else if(reader.Name == "Wait") {
 							// Wait elements carry no count, so every loaded wait starts with Count
 							// 1.
@@ -41,7 +43,7 @@ namespace MELVOBEX.Model {
 						}
 						break;
 				}
-			} while(reader.Read());
+			} while(consumed || reader.Read());
 		} //end ReadXml
 
 		public virtual void WriteXml(XmlWriter writer) {
@@ -185,19 +187,26 @@ namespace MELVOBEX.Model {
 		/// Commands are appended, so loading twice into one instance duplicates them.
 		/// </summary>
 		public bool Load(XmlReader reader) {
+			// A content read leaves the reader on the next node, which is looked at before
+			// another Read.
+			bool consumed;
 			do {
+				consumed = false;
 				switch(reader.NodeType) {
 					case XmlNodeType.Element:
 						if(reader.Name == "Name") {
 							Name = reader.ReadElementContentAsString();
+							consumed = true;
 						} else if(reader.Name == "Command") {
 							Commands.Add(reader.ReadElementContentAsString());
+							consumed = true;
 						} else if(reader.Name == "Wait") {
 							Commands.Add(new MacroWait());
 						} else if(reader.Name == "Interval") {
 						   // Throws if the Interval text is not a valid xs:decimal.
 						   Decimal value = (Decimal)(reader.ReadElementContentAsDecimal());
 						   Interval = value;
+						   consumed = true;
 						}
 						break;
 					case XmlNodeType.EndElement:
@@ -208,7 +217,7 @@ namespace MELVOBEX.Model {
 						}
 						break;
 				}
-			} while(reader.Read());
+			} while(consumed || reader.Read());
 			return false;
 		} //end Load(XmlReader reader)
 

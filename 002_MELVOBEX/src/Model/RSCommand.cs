@@ -39,7 +39,14 @@ namespace MELVOBEX.Model
             public System.Xml.Schema.XmlSchema GetSchema() { return null; }
             public void ReadXml(XmlReader reader)
             {
-                reader.ReadElementContentAsBinHex(this.v, 0, this.v.Length);
+                // The reads after the first use up any rest, and the one that returns 0 moves past
+                // the end tag.
+                byte[] rest = new byte[this.v.Length];
+                int read = reader.ReadElementContentAsBinHex(this.v, 0, this.v.Length);
+                while (read != 0)
+                {
+                    read = reader.ReadElementContentAsBinHex(rest, 0, rest.Length);
+                }
             }
             public void WriteXml(XmlWriter writer)
             {
@@ -155,19 +162,25 @@ namespace MELVOBEX.Model
             }
 
             bool parseEnd = false;
+            // A content read leaves the reader on the next node, which is looked at before
+            // another Read.
+            bool consumed;
 
             do
             {
+                consumed = false;
                 switch (reader.NodeType)
                 {
                     case XmlNodeType.Element:
                         if (reader.Name == "Name")
                         {
                             this.Name = reader.ReadElementContentAsString();
+                            consumed = true;
                         }
                         else if (reader.Name == "Port")
                         {
                             this.OutPort = (int)reader.ReadElementContentAsInt();
+                            consumed = true;
                             // Port 0 is treated as unset and mapped to 1.
                             if (this.OutPort == 0)
                             {
@@ -185,7 +198,8 @@ namespace MELVOBEX.Model
                         {
                             // Overwrites the buffer from the start; a shorter Data value leaves
                             // the remaining old bytes in place.
-                            reader.ReadElementContentAsBinHex(this.Data.v, 0, this.Data.v.Length);
+                            this.Data.ReadXml(reader);
+                            consumed = true;
                         }
                         break;
 
@@ -208,7 +222,7 @@ namespace MELVOBEX.Model
                     break;
                 }
             }
-            while (reader.Read());
+            while (consumed || reader.Read());
 
             return true;
         }

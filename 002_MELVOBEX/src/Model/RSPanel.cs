@@ -196,9 +196,13 @@ namespace MELVOBEX.Model
             bool validNode = false;
             bool winLocNode = false;
             bool winSizeNode = false;
+            // A content read leaves the reader on the next node, which is looked at before
+            // another Read.
+            bool consumed;
 
             do
             {
+                consumed = false;
                 switch (reader.NodeType)
                 {
                     case XmlNodeType.Element:
@@ -207,10 +211,12 @@ namespace MELVOBEX.Model
                         if (reader.Name == "Name")
                         {
                             this.Name = reader.ReadElementContentAsString();
+                            consumed = true;
                         }
                         else if (reader.Name == "Scale")
                         {
                             this.Scale = (int)reader.ReadElementContentAsInt();
+                            consumed = true;
                         }
                         else if (reader.Name == "Window")
                         {
@@ -221,6 +227,7 @@ namespace MELVOBEX.Model
                             if (reader.Name == "Static")
                             {
                                 this.WindowStatic = (bool)reader.ReadElementContentAsBoolean();
+                                consumed = true;
                             }
                             else if (reader.Name == "Location")
                             {
@@ -240,6 +247,7 @@ namespace MELVOBEX.Model
                                         (int)reader.ReadElementContentAsInt()
                                         , this.WindowLocation.Y
                                     );
+                                    consumed = true;
                                 }
                                 else if (reader.Name == "Y")
                                 {
@@ -247,6 +255,7 @@ namespace MELVOBEX.Model
                                         this.WindowLocation.X
                                         , (int)reader.ReadElementContentAsInt()
                                     );
+                                    consumed = true;
                                 }
                             }
                             else if (winSizeNode)
@@ -257,6 +266,7 @@ namespace MELVOBEX.Model
                                         (int)reader.ReadElementContentAsInt()
                                         , this.WindowSize.Height
                                     );
+                                    consumed = true;
                                 }
                                 else if (reader.Name == "Height")
                                 {
@@ -264,6 +274,7 @@ namespace MELVOBEX.Model
                                         this.WindowSize.Width,
                                         (int)reader.ReadElementContentAsInt()
                                     );
+                                    consumed = true;
                                 }
                             }
                         }
@@ -304,7 +315,7 @@ namespace MELVOBEX.Model
                         break;
                 }
             }
-            while (reader.Read());
+            while (consumed || reader.Read());
 
             return false;
         }

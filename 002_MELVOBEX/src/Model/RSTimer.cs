@@ -60,9 +60,9 @@ namespace MELVOBEX.Model {
 			DateTime Top = DateTime.Now;
 			DateTime Top1 = DateTime.Now;
 			DateTime Top2 = DateTime.Now;
-			// Three reads of the clock can cross midnight between them and mix days; the year,
-			// month and day come from different reads.
-			InvokeTime = new DateTime(Top2.Year, Top1.Month, Top.Day, 9, 0, 0);
+			// The year, month and day all come from one read, so a read across midnight cannot
+			// mix days.
+			InvokeTime = new DateTime(Top.Year, Top.Month, Top.Day, 9, 0, 0);
 			Repeat = new TimeSpan(0, 1, 0);
 			Duration = new TimeSpan(0, 1, 0);
 		}

@@ -48,9 +48,14 @@ namespace MELVOBEX.Model.Val
 			public void ReadXml(XmlReader reader)
 			{
 				var ba = values;
+				var rest = new byte[ba.Length];
 				// Reads into the existing array, so at most COMMAND_SIZE bytes are taken from the
-				// XML.
-				reader.ReadElementContentAsBinHex(ba, 0, ba.Length);
+				// XML; the reads after it use up any rest, and the one that returns 0 moves past
+				// the end tag.
+				int read = reader.ReadElementContentAsBinHex(ba, 0, ba.Length);
+				while (read != 0) {
+					read = reader.ReadElementContentAsBinHex(rest, 0, rest.Length);
+				}
 			}
 			public void WriteXml(XmlWriter writer)
 			{

@@ -29,9 +29,10 @@ namespace MELVOBEX.Model.Val
 					case XmlNodeType.Element:
 						if (reader.Name == "Command")
 						{
-							// ReadElementContentAsString already advances the reader, so the Read
-							// at the bottom of the loop can skip one following node.
+							// ReadElementContentAsString already advances the reader to the next
+							// node, which is handled without the Read at the bottom of the loop.
 							this.Add(reader.ReadElementContentAsString());
+							continue;
 						}
 						else if (reader.Name == "Wait")
 						{

@@ -38,7 +38,7 @@ namespace MELVOBEX.Model.Val
         {
             var     today    = DateTime.Now;
             var     now      = DateTime.Now;
-            var     invoke   = new DateTime(now.Year, now.Month, today.Day, 9, 0, 0);
+            var     invoke   = new DateTime(now.Year, now.Month, now.Day, 9, 0, 0);
             var     oneMinute = new System.TimeSpan(0, 1, 0);
 
             m_timeRelative   = true;

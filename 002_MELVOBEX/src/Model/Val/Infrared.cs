@@ -98,10 +98,15 @@ namespace MELVOBEX.Model.Val
 
 			public virtual void ReadXml(XmlReader reader)
 			{
-				// Reads into the existing array up to its length; bytes beyond 240 stay unread by
-				// this call.
+				// Reads into the existing array up to its length; the reads after it use up any
+				// bytes beyond 240, and the one that returns 0 moves past the end tag.
 				byte[] array = bytes;
-                reader.ReadElementContentAsBinHex(array, 0, array.Length);
+				byte[] rest = new byte[array.Length];
+                int read = reader.ReadElementContentAsBinHex(array, 0, array.Length);
+                while (read != 0)
+                {
+                    read = reader.ReadElementContentAsBinHex(rest, 0, rest.Length);
+                }
 			}
 
 			public virtual void WriteXml(XmlWriter writer)

@@ -42,9 +42,10 @@ namespace MELVOBEX.Model.Val
                     case XmlNodeType.Element:
                         if (reader.Name == "Command")
                         {
-                            // ReadElementContentAsString already moves past the element, and the
-                            // Read below then moves one node further.
+                            // ReadElementContentAsString already moves to the next node, which
+                            // is looked at without the Read below.
                             Add(reader.ReadElementContentAsString());
+                            continue;
                         }
                         else if (reader.Name == "Wait")
                         {

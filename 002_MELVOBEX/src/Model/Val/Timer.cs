@@ -74,12 +74,13 @@ namespace MELVOBEX.Model.Val
             m_name = src.m_name;
             m_command = src.m_command;
             m_timeRelative = src.m_timeRelative;
-            m_waitTime = src.m_waitTime;
+            // The span wrappers are copied, so changing one in place leaves the source as it is.
+            m_waitTime = new TimeSpan(src.m_waitTime);
             m_invokeTime = src.m_invokeTime;
             m_enableRepeat = src.m_enableRepeat;
-            m_repeat = src.m_repeat;
+            m_repeat = new TimeSpan(src.m_repeat);
             m_enableDuration = src.m_enableDuration;
-            m_duration = src.m_duration;
+            m_duration = new TimeSpan(src.m_duration);
             m_Handle = src.m_Handle;
             // Shares the runtime objects, so stopping one copy's timer also affects the other.
             m_worker = src.m_worker;

@@ -128,10 +128,11 @@ static void transmit(void)
 	put("Y", 1);
 	if (readn(buf, SIGLEN) < 0)
 		return;
-	put("E", 1);
 	memcpy(last, buf, SIGLEN);
 	have_last = 1;
+	/* logged before the answer, so whoever reads the log after 'E' finds the line */
 	logmsg("transmit port=%c data=%s", port, hex(buf));
+	put("E", 1);
 }
 
 static void receive(int delay, const char *sigfile)

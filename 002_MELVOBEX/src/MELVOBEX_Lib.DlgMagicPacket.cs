@@ -401,12 +401,8 @@ namespace MELVOBEX
             if (model == null)
             {
                 model = new MagicPacket();
-                model.Name = textName.Text;
             }
-            else
-            {
-                model.Name = textName.Text;
-            }
+            model.Name = textName.Text;
 
             model.Host = textHost.Text;
             // The six fields are joined without separators, e.g. 00, 1A, 2B, 3C, 4D, 5E gives

@@ -58,10 +58,6 @@ namespace MELVOBEX.Model {
 			// the day of creation.
 			WaitTime = new TimeSpan(0, 1, 0);
 			DateTime Top = DateTime.Now;
-			DateTime Top1 = DateTime.Now;
-			DateTime Top2 = DateTime.Now;
-			// The year, month and day all come from one read, so a read across midnight cannot
-			// mix days.
 			InvokeTime = new DateTime(Top.Year, Top.Month, Top.Day, 9, 0, 0);
 			Repeat = new TimeSpan(0, 1, 0);
 			Duration = new TimeSpan(0, 1, 0);

@@ -36,7 +36,6 @@ namespace MELVOBEX.Model.Val
         }
         public Timer()
         {
-            var     today    = DateTime.Now;
             var     now      = DateTime.Now;
             var     invoke   = new DateTime(now.Year, now.Month, now.Day, 9, 0, 0);
             var     oneMinute = new System.TimeSpan(0, 1, 0);

@@ -79,10 +79,7 @@ public class CShortcutKeyConfig : System.Xml.Serialization.IXmlSerializable
     /// <param name="bShift">Shift キーが押されているなら true</param>
     /// <param name="keyName">Keys の名前の文字列</param>
     /// <returns>合成された Keys オブジェクト</returns>
-    public static Keys translate( [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] bool bAlt,
-					 [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] bool bCtrl,
-					 [System.Runtime.InteropServices.MarshalAs( System.Runtime.InteropServices.UnmanagedType.U1 )] bool bShift,
-					 string keyName )
+    public static Keys translate( bool bAlt, bool bCtrl, bool bShift, string keyName )
 	{
 		string strShift;
 		string strCtrl;

@@ -40,7 +40,6 @@ namespace MELVOBEX
 		{
 			// Null marks the macro as having no open window.
 			m_model.Handle = handle;
-			GC.KeepAlive(this);
 		}
 
 		internal Macro GetModel()
@@ -50,9 +49,7 @@ namespace MELVOBEX
 
 		public BindingList<object> GetDataSource()
 		{
-			MacroCommands ret = m_model.Commands;
-			GC.KeepAlive(this);
-			return ret;
+			return m_model.Commands;
 		}
 
 		public bool AddCommand( int idx, IDataObject dataObject)
@@ -82,7 +79,6 @@ namespace MELVOBEX
 					}
 				}
 			}
-			GC.KeepAlive(this);
 			return true;
 		}
 
@@ -93,14 +89,12 @@ namespace MELVOBEX
 			{
 				m_model.Commands.RemoveAt( idx );
 			}
-			GC.KeepAlive(this);
 			return true;
 		}
 
 		public bool AddWait()
 		{
 			m_model.Commands.Add(new MacroWait());
-			GC.KeepAlive(this);
 			return true;
 		}
 
@@ -114,7 +108,6 @@ namespace MELVOBEX
 			Thread executeThread = new Thread(this.ExecuteWorker);
 			executeThread.Name = "CtrlMacro::ExecuteWorker";
 			executeThread.Start();
-			GC.KeepAlive(this);
 			return true;
 		}
 
@@ -130,10 +123,9 @@ namespace MELVOBEX
 			TimerCallback timerDelegate = new TimerCallback(workerWraper.SendNext);
 
 			Console.WriteLine("{0} Starting ", DateTime.Now.ToString("h:mm:ss.fff"));
-			var t = m_model.Interval;
 			// Fires at once, then every Interval seconds; Interval 3 gives a 3000 ms period.
 			// Decimal.ToInt32 drops any fraction.
-			System.Threading.Timer timer = new System.Threading.Timer(timerDelegate, waitHandle, 0, Decimal.ToInt32(t) * 1000);
+			System.Threading.Timer timer = new System.Threading.Timer(timerDelegate, waitHandle, 0, Decimal.ToInt32(m_model.Interval) * 1000);
 			Console.WriteLine("{0} Waiting...", DateTime.Now.ToString("h:mm:ss.fff"));
 			// Waits until the sender signals the handle or 600000 ms (10 minutes) pass, whichever
 			// comes first; the timer is then disposed.

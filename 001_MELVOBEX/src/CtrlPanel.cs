@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace MELVOBEX
@@ -31,13 +30,11 @@ namespace MELVOBEX
 				// The accessors are synchronized so that concurrent subscribers cannot lose each
 				// other's combined delegate.
 				this.m_onPanelButtonChange = (OnPanelButtonChangeHandler)Delegate.Combine(this.m_onPanelButtonChange, value);
-				GC.KeepAlive(this);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
 				this.m_onPanelButtonChange = (OnPanelButtonChangeHandler)Delegate.Remove(this.m_onPanelButtonChange, value);
-				GC.KeepAlive(this);
 			}
 		}
 
@@ -61,16 +58,13 @@ namespace MELVOBEX
 		/// Command buttons are searched before macros, so a handle found in both lists sends its
 		/// command. Returns false when no button matches.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Execute(ValueType btn)
 		{
 			foreach (CommandButton current in this.m_model.Commands)
 			{
 				if (current.handle == (IntPtr)btn)
 				{
-					bool flag = this.m_requester.Send(current.command);
-					GC.KeepAlive(this);
-					return flag;
+					return this.m_requester.Send(current.command);
 				}
 			}
 			foreach (MacroButton macroButton in this.m_model.Macros)
@@ -78,7 +72,6 @@ namespace MELVOBEX
 				if (macroButton.handle == (IntPtr)btn)
 				{
 					this.m_parent.ExecuteMacro(macroButton.macroName);
-					GC.KeepAlive(this);
 					return true;
 				}
 			}
@@ -91,23 +84,17 @@ namespace MELVOBEX
 		/// </summary>
 		public Size GetStdBtnSize()
 		{
-			Size size = new Size(this.m_model.Scale * 3, this.m_model.Scale);
-			Size size1 = size;
-			GC.KeepAlive(this);
-			return size1;
+			return new Size(this.m_model.Scale * 3, this.m_model.Scale);
 		}
 
 		public int GetGridSize()
 		{
-			int scale = this.m_model.Scale;
-			GC.KeepAlive(this);
-			return scale;
+			return this.m_model.Scale;
 		}
 
 		/// <summary>
 		/// Always returns true. The button's Name becomes the command string.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool AddCommandButton(Button btn)
 		{
 			CommandButton commandButton = new CommandButton()
@@ -116,11 +103,9 @@ namespace MELVOBEX
 			};
 			this.SetPanelButtonProperty(commandButton, btn);
 			this.m_model.Commands.Add(commandButton);
-			GC.KeepAlive(this);
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool AddMacroButton(Button btn)
 		{
 			MacroButton macroButton = new MacroButton()
@@ -129,7 +114,6 @@ namespace MELVOBEX
 			};
 			this.SetPanelButtonProperty(macroButton, btn);
 			this.m_model.Macros.Add(macroButton);
-			GC.KeepAlive(this);
 			return true;
 		}
 
@@ -137,7 +121,6 @@ namespace MELVOBEX
 		/// Returns directly after Remove, so the list is never enumerated again after it has
 		/// changed.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RemoveButton(Button btn)
 		{
 			foreach (CommandButton current in this.m_model.Commands)
@@ -145,7 +128,6 @@ namespace MELVOBEX
 				if (current.handle == btn.Handle)
 				{
 					this.m_model.Commands.Remove(current);
-					GC.KeepAlive(this);
 					return true;
 				}
 			}
@@ -154,7 +136,6 @@ namespace MELVOBEX
 				if (macroButton.handle == btn.Handle)
 				{
 					this.m_model.Macros.Remove(macroButton);
-					GC.KeepAlive(this);
 					return true;
 				}
 			}
@@ -165,39 +146,23 @@ namespace MELVOBEX
 		/// Integer division rounds pixels down to whole cells. At scale 23, x=50 is stored as cell
 		/// 2, so the position snaps when the button is reloaded.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool MoveButton(Button btn)
 		{
-			PanelButton panelButton;
-			Point size;
-			IntPtr handle = btn.Handle;
-			panelButton = this.FindPanelButton(handle);
+			PanelButton panelButton = this.FindPanelButton(btn.Handle);
 			if (panelButton != null)
 			{
-				Point location = btn.Location;
-				size = btn.Location;
-				Point point = new Point(size.X / this.m_model.Scale, location.Y / this.m_model.Scale);
-				panelButton.geometory.Pos = point;
-				GC.KeepAlive(this);
+				panelButton.geometory.Pos = new Point(btn.Location.X / this.m_model.Scale, btn.Location.Y / this.m_model.Scale);
 				return true;
 			}
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool ResizeButton(Button btn)
 		{
-			PanelButton panelButton;
-			Size size;
-			IntPtr handle = btn.Handle;
-			panelButton = this.FindPanelButton(handle);
+			PanelButton panelButton = this.FindPanelButton(btn.Handle);
 			if (panelButton != null)
 			{
-				Size size1 = btn.Size;
-				size = btn.Size;
-				Size size2 = new Size(size.Width / this.m_model.Scale, size1.Height / this.m_model.Scale);
-				panelButton.geometory.Size = size2;
-				GC.KeepAlive(this);
+				panelButton.geometory.Size = new Size(btn.Size.Width / this.m_model.Scale, btn.Size.Height / this.m_model.Scale);
 				return true;
 			}
 			return false;
@@ -207,7 +172,6 @@ namespace MELVOBEX
 		/// Appends a new control for every stored button and gives each one the next tab index.
 		/// Returns false even when buttons were added.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool LoadButtons(List<Button> btns)
 		{
 			// A null list is rejected before any button handles are created.
@@ -230,35 +194,28 @@ namespace MELVOBEX
 				button.TabIndex = btns.Count;
 				btns.Add(button);
 			}
-			GC.KeepAlive(this);
 			return false;
 		}
 
 		public string GetPanelName()
 		{
-			string name = this.m_model.Name;
-			GC.KeepAlive(this);
-			return name;
+			return this.m_model.Name;
 		}
 
 		public Size GetWindowSize()
 		{
-			Size windowSize = this.m_model.WindowSize;
-			GC.KeepAlive(this);
-			return windowSize;
+			return this.m_model.WindowSize;
 		}
 
 		/// <summary>
 		/// A static window keeps its stored size, and the call returns false to say the value was
 		/// ignored.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SetWindowSize(Size clientSize)
 		{
 			if (!this.m_model.WindowStatic)
 			{
 				this.m_model.WindowSize = clientSize;
-				GC.KeepAlive(this);
 				return true;
 			}
 			return false;
@@ -266,18 +223,14 @@ namespace MELVOBEX
 
 		public Point GetWindowLocation()
 		{
-			Point windowLocation = this.m_model.WindowLocation;
-			GC.KeepAlive(this);
-			return windowLocation;
+			return this.m_model.WindowLocation;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SetWindowLocation(Point windowLocation)
 		{
 			if (!this.m_model.WindowStatic)
 			{
 				this.m_model.WindowLocation = windowLocation;
-				GC.KeepAlive(this);
 				return true;
 			}
 			return false;
@@ -293,21 +246,16 @@ namespace MELVOBEX
 			{
 				if (current.handle == btnHandle)
 				{
-					string str = current.command;
-					GC.KeepAlive(this);
-					return str;
+					return current.command;
 				}
 			}
 			foreach (MacroButton macroButton in this.m_model.Macros)
 			{
 				if (macroButton.handle == btnHandle)
 				{
-					string macroName = macroButton.macroName;
-					GC.KeepAlive(this);
-					return macroName;
+					return macroButton.macroName;
 				}
 			}
-			GC.KeepAlive(this);
 			return "";
 		}
 
@@ -316,11 +264,8 @@ namespace MELVOBEX
 			PanelButton panelButton = this.FindPanelButton(btnHandle);
 			if (panelButton != null)
 			{
-				string label = panelButton.label;
-				GC.KeepAlive(this);
-				return label;
+				return panelButton.label;
 			}
-			GC.KeepAlive(this);
 			return "";
 		}
 
@@ -330,11 +275,8 @@ namespace MELVOBEX
 			if (panelButton != null)
 			{
 				// Uses the implicit conversion from CShortcutKeyConfig to Keys.
-				Keys keys = panelButton.ShortcutKey;
-				GC.KeepAlive(this);
-				return keys;
+				return panelButton.ShortcutKey;
 			}
-			GC.KeepAlive(this);
 			return Keys.None;
 		}
 
@@ -362,30 +304,24 @@ namespace MELVOBEX
 			{
 				panelButton.ShortcutKey.op_Assign(shortcutKey);
 			}
-			GC.KeepAlive(this);
 		}
 
 		public void SetHandle(ValueType handle)
 		{
 			this.m_model.Handle = handle;
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
 		/// Checks that tgt, given in grid cells, overlaps no stored button apart from the one with
 		/// this handle. Pass null to check against every button.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool TestGeometory(ValueType handle, Geometory tgt)
 		{
-			Size size = tgt.Size;
-			Point pos = tgt.Pos;
-			Rectangle rectangle = new Rectangle(pos, size);
+			Rectangle rectangle = new Rectangle(tgt.Pos, tgt.Size);
 			foreach (CommandButton current in this.m_model.Commands)
 			{
 				if (!this.TestPanelButton(handle, ref rectangle, current))
 				{
-					GC.KeepAlive(this);
 					return false;
 				}
 			}
@@ -393,7 +329,6 @@ namespace MELVOBEX
 			{
 				if (!this.TestPanelButton(handle, ref rectangle, macroButton))
 				{
-					GC.KeepAlive(this);
 					return false;
 				}
 			}
@@ -404,30 +339,22 @@ namespace MELVOBEX
 		/// The first button whose shortcut matches wins, and command buttons are checked before
 		/// macros.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool ExecuteShortcutKey(Keys keyData)
 		{
 			foreach (CommandButton commandButton in this.m_model.Commands)
 			{
 				if ((Keys)commandButton.ShortcutKey == keyData)
 				{
-					IntPtr intPtr1 = commandButton.handle;
-					bool flag1 = this.Execute(intPtr1);
-					GC.KeepAlive(this);
-					return flag1;
+					return this.Execute(commandButton.handle);
 				}
 			}
 			foreach (MacroButton current in this.m_model.Macros)
 			{
 				if ((Keys)current.ShortcutKey == keyData)
 				{
-					IntPtr intPtr = current.handle;
-					bool flag = this.Execute(intPtr);
-					GC.KeepAlive(this);
-					return flag;
+					return this.Execute(current.handle);
 				}
 			}
-			GC.KeepAlive(this);
 			return false;
 		}
 
@@ -438,7 +365,6 @@ namespace MELVOBEX
 			{
 				panelButton.Keywords = keywords;
 			}
-			GC.KeepAlive(this);
 		}
 
 		public string[] GetKeywords(IntPtr btnHandle)
@@ -446,22 +372,17 @@ namespace MELVOBEX
 			PanelButton panelButton = this.FindPanelButton(btnHandle);
 			if (panelButton != null)
 			{
-				string[] keywords = panelButton.Keywords;
-				GC.KeepAlive(this);
-				return keywords;
+				return panelButton.Keywords;
 			}
-			GC.KeepAlive(this);
 			return new string[0];
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsMacroButton(IntPtr btnHandle)
 		{
 			foreach (MacroButton macroButton in this.m_model.Macros)
 			{
 				if (btnHandle == macroButton.handle)
 				{
-					GC.KeepAlive(this);
 					return true;
 				}
 			}
@@ -472,25 +393,12 @@ namespace MELVOBEX
 		/// Stores the control's pixel geometry as grid cells, rounding down, together with its
 		/// handle and text. Always returns true.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		private bool SetPanelButtonProperty(PanelButton panelButton, Button btn)
 		{
-			IntPtr handle;
-			Size size;
-			Size size1;
-			Point size2;
-			Point location = btn.Location;
-			size2 = btn.Location;
-			Point point1 = new Point(size2.X / this.m_model.Scale, location.Y / this.m_model.Scale);
-			panelButton.geometory.Pos = point1;
-			size1 = btn.Size;
-			size = btn.Size;
-			Size size3 = new Size(size.Width / this.m_model.Scale, size1.Height / this.m_model.Scale);
-			panelButton.geometory.Size = size3;
-			handle = btn.Handle;
-			panelButton.handle = handle;
+			panelButton.geometory.Pos = new Point(btn.Location.X / this.m_model.Scale, btn.Location.Y / this.m_model.Scale);
+			panelButton.geometory.Size = new Size(btn.Size.Width / this.m_model.Scale, btn.Size.Height / this.m_model.Scale);
+			panelButton.handle = btn.Handle;
 			panelButton.label = btn.Text;
-			GC.KeepAlive(this);
 			return true;
 		}
 
@@ -500,47 +408,28 @@ namespace MELVOBEX
 		/// </summary>
 		private Button CreateButton(PanelButton panelButton)
 		{
-			Size size;
-			Size size1;
-			Point point1;
 			Button button = new Button();
-			Point location = panelButton.geometory.Pos;
-			point1 = panelButton.geometory.Pos;
-			Point point2 = new Point(this.m_model.Scale * point1.X, this.m_model.Scale * location.Y);
-			button.Location = point2;
-			size1 = panelButton.geometory.Size;
-			size = panelButton.geometory.Size;
-			Size size3 = new Size(this.m_model.Scale * size.Width, this.m_model.Scale * size1.Height);
-			button.Size = size3;
+			button.Location = new Point(this.m_model.Scale * panelButton.geometory.Pos.X, this.m_model.Scale * panelButton.geometory.Pos.Y);
+			button.Size = new Size(this.m_model.Scale * panelButton.geometory.Size.Width, this.m_model.Scale * panelButton.geometory.Size.Height);
 			button.Text = panelButton.label;
 			button.UseVisualStyleBackColor = true;
-			IntPtr handle = button.Handle;
-			panelButton.handle = handle;
-			GC.KeepAlive(this);
+			panelButton.handle = button.Handle;
 			return button;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		private bool TestPanelButton(ValueType handle, ref Rectangle tgtRect, PanelButton panelButton)
 		{
-			Size size;
-			Point point;
 			// The button being tested is skipped so it cannot overlap with itself while it is
 			// moved.
 			if (handle != null && panelButton.handle == (IntPtr)handle)
 			{
-				GC.KeepAlive(this);
 				return true;
 			}
-			size = panelButton.geometory.Size;
-			point = panelButton.geometory.Pos;
-			Rectangle rectangle = new Rectangle(point, size);
-			Rectangle rectangle1 = Rectangle.Intersect(tgtRect, rectangle);
+			Rectangle rectangle = Rectangle.Intersect(tgtRect, new Rectangle(panelButton.geometory.Pos, panelButton.geometory.Size));
 			// Rectangles that only touch along an edge give an empty intersection, so adjacent
 			// buttons are allowed.
-			if (rectangle1.Width != 0 && rectangle1.Height != 0)
+			if (rectangle.Width != 0 && rectangle.Height != 0)
 			{
-				GC.KeepAlive(this);
 				return false;
 			}
 			return true;
@@ -555,7 +444,6 @@ namespace MELVOBEX
 			{
 				if (commandButton.handle == btnHandle)
 				{
-					GC.KeepAlive(this);
 					return commandButton;
 				}
 			}
@@ -563,7 +451,6 @@ namespace MELVOBEX
 			{
 				if (current.handle == btnHandle)
 				{
-					GC.KeepAlive(this);
 					return current;
 				}
 			}

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MELVOBEX.Model.Val;
@@ -29,9 +28,7 @@ namespace MELVOBEX
 
 		public BindingList<string> GetDataSource ()
 		{
-			BindingList<string> commands = m_model.Commands;
-			GC.KeepAlive (this);
-			return commands;
+			return m_model.Commands;
 		}
 
 		/// <summary>
@@ -43,22 +40,12 @@ namespace MELVOBEX
 			if (dataObject == null || !dataObject.GetDataPresent (typeof(ListBox.SelectedObjectCollection))) {
 				return false;
 			}
-			IEnumerator enumerator = ((ListBox.SelectedObjectCollection)dataObject.GetData (typeof(ListBox.SelectedObjectCollection))).GetEnumerator ();
-			try {
-				while (enumerator.MoveNext ()) {
-					// A non-Infrared item throws here, leaving earlier items already added.
-					Infrared infrared = (Infrared)enumerator.Current;
-					if (infrared != null) {
-						m_model.Commands.Add (infrared.Name);
-					}
-				}
-			} finally {
-				IDisposable disposable;
-				if ((disposable = (enumerator as IDisposable)) != null) {
-					disposable.Dispose ();
+			// A non-Infrared item throws here, leaving earlier items already added.
+			foreach (Infrared infrared in (ListBox.SelectedObjectCollection)dataObject.GetData (typeof(ListBox.SelectedObjectCollection))) {
+				if (infrared != null) {
+					m_model.Commands.Add (infrared.Name);
 				}
 			}
-			GC.KeepAlive (this);
 			return true;
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Runtime.InteropServices;
 using System.Threading;
 using MELVOBEX.Model.Val;
 namespace MELVOBEX
@@ -45,7 +44,6 @@ namespace MELVOBEX
 		{
 			m_model.Handle = handle;
 			m_changes.Handle = handle;
-			GC.KeepAlive (this);
 		}
 
 		private void ReleaseResources ()
@@ -60,35 +58,27 @@ namespace MELVOBEX
 		{
 			if (m_model.IsWorking ()) {
 				Debug.Print ("ERROR : Timer is working. force to abort");
-				MELVOBEX.Model.Val.Timer timer = m_model;
-				if (timer.IsWorking ()) {
-					timer.m_workerState?.Set ();
-				}
+				Abort (m_model);
 			}
-			ThreadStart start = ExecuteWorker;
-			m_model.m_worker = new Thread (start);
+			m_model.m_worker = new Thread (ExecuteWorker);
 			m_model.m_worker.Name = "CtrlTimer::ExecuteWorker";
 			m_model.m_worker.Start ();
-			GC.KeepAlive (this);
 			return true;
 		}
 
-		public void SetTimeRelative ([MarshalAs (UnmanagedType.U1)] bool timeRelative)
+		public void SetTimeRelative (bool timeRelative)
 		{
 			m_changes.TimeRelative = timeRelative;
-			GC.KeepAlive (this);
 		}
 
-		public void SetEnableRepeat ([MarshalAs (UnmanagedType.U1)] bool enableRepeat)
+		public void SetEnableRepeat (bool enableRepeat)
 		{
 			m_changes.EnableRepeat = enableRepeat;
-			GC.KeepAlive (this);
 		}
 
-		public void SetEnableDuration ([MarshalAs (UnmanagedType.U1)] bool enableDuration)
+		public void SetEnableDuration (bool enableDuration)
 		{
 			m_changes.EnableDuration = enableDuration;
-			GC.KeepAlive (this);
 		}
 
 		/// <summary>
@@ -98,38 +88,31 @@ namespace MELVOBEX
 		public void SetWaitTime (decimal hour, decimal minute)
 		{
 			m_changes.WaitTime = new MELVOBEX.Model.Val.TimeSpan (decimal.ToInt32 (hour), decimal.ToInt32 (minute), 0);
-			GC.KeepAlive (this);
 		}
 
 		public void SetInvokeTime (DateTime dateTime)
 		{
 			m_changes.InvokeTime = dateTime;
-			GC.KeepAlive (this);
 		}
 
 		public void SetAction (string action)
 		{
 			m_changes.Command = action;
-			GC.KeepAlive (this);
 		}
 
 		public void SetRepeat (int hours, int minutes)
 		{
 			m_changes.Repeat = new MELVOBEX.Model.Val.TimeSpan (hours, minutes, 0);
-			GC.KeepAlive (this);
 		}
 
 		public void SetDuration (int hours, int minutes)
 		{
 			m_changes.Duration = new MELVOBEX.Model.Val.TimeSpan (hours, minutes, 0);
-			GC.KeepAlive (this);
 		}
 
 		public MELVOBEX.Model.Val.Timer GetModel ()
 		{
-			MELVOBEX.Model.Val.Timer timer = new MELVOBEX.Model.Val.Timer (m_model);
-			GC.KeepAlive (this);
-			return timer;
+			return new MELVOBEX.Model.Val.Timer (m_model);
 		}
 
 		/// <summary>
@@ -138,20 +121,13 @@ namespace MELVOBEX
 		/// </summary>
 		public void ApplyChanges ()
 		{
-			if (m_model.IsWorking ()) {
-				MELVOBEX.Model.Val.Timer timer = m_model;
-				if (timer.IsWorking ()) {
-					timer.m_workerState?.Set ();
-				}
-			}
+			Abort (m_model);
 			m_model.op_Assign (m_changes);
-			GC.KeepAlive (this);
 		}
 
 		public void DiscardChanges ()
 		{
 			m_changes.op_Assign (m_model);
-			GC.KeepAlive (this);
 		}
 
 		public static void Abort (MELVOBEX.Model.Val.Timer model)
@@ -169,7 +145,6 @@ namespace MELVOBEX
 			ControlLog.Invoke (2, string.Format ("Timer[{0}] Start", m_model.Name));
 			if (string.IsNullOrEmpty (m_model.Command)) {
 				ControlLog.Invoke (1, string.Format ("Timer[{0}] Command is NULL", m_model.Name));
-				GC.KeepAlive (this);
 				return;
 			}
 			TimerTask timerTask = new TimerTask (m_requester, m_model, ControlLog);
@@ -191,10 +166,9 @@ namespace MELVOBEX
 			Interlocked.CompareExchange (ref m_model.m_workerState, null, workerState);
 			UpdateList.Invoke (0);
 			ControlLog.Invoke (2, string.Format ("Timer[{0}] End", m_model.Name));
-			GC.KeepAlive (this);
 		}
 
-		protected virtual void Dispose ([MarshalAs (UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose (bool disposing)
 		{
 			if (disposing) {
 				ReleaseResources ();
@@ -205,7 +179,6 @@ namespace MELVOBEX
 		{
 			Dispose (true);
 			GC.SuppressFinalize (this);
-			GC.KeepAlive (this);
 		}
 	}
 }

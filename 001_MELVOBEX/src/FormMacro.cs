@@ -32,7 +32,6 @@ namespace MELVOBEX
 
 			if (!e.Data.GetDataPresent(typeof(CommandSet)))
 			{
-				GC.KeepAlive(this);
 				return false;
 			}
 
@@ -44,14 +43,12 @@ namespace MELVOBEX
 					Infrared ir = cmd as Infrared;
 					if (ir != null)
 					{
-						GC.KeepAlive(this);
 						return true;
 					}
 				}
 			}
 			catch (InvalidCastException)
 			{
-				GC.KeepAlive(this);
 				return false;
 			}
 			return false;
@@ -83,8 +80,6 @@ namespace MELVOBEX
 			}
 			e.Effect = DragDropEffects.Move;
 			this.panelShadow.Visible = true;
-
-			GC.KeepAlive(this);
 
 		}
 

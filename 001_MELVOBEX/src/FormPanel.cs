@@ -155,8 +155,7 @@ namespace MELVOBEX
             btn.ContextMenuStrip = contextMenuButton;
             // Reading Handle forces the window handle to be created, and the control keys each
             // button by that handle, so the shortcut lookup needs it.
-            var hdl = btn.Handle;
-            this.toolTip.SetToolTip(btn, $"{btn.Text}\n{((Keys)m_ctrl.GetButtonShortcut(hdl)).ToString()}");
+            this.toolTip.SetToolTip(btn, $"{btn.Text}\n{m_ctrl.GetButtonShortcut(btn.Handle)}");
             return true;
         }
 
@@ -190,8 +189,7 @@ namespace MELVOBEX
             panelButtonShadow.BackColor = System.Drawing.Color.FromArgb(136, 17, 17, 17);
 
             // The handle is registered last, after every button has been added.
-            var hdl = Handle;
-            m_ctrl.SetHandle(hdl);
+            m_ctrl.SetHandle(Handle);
         }
 
         /// <summary>
@@ -322,8 +320,7 @@ namespace MELVOBEX
             var btn = (Button)sender;
             if (btn != null)
             {
-                var hdl = btn.Handle;
-                m_ctrl.Execute(hdl);
+                m_ctrl.Execute(btn.Handle);
             }
         }
 
@@ -359,7 +356,7 @@ namespace MELVOBEX
             {
                 clientPos.Offset(-grabMargin.X, -grabMargin.Y);
             }
-            var cell = rw(clientPos);
+            var cell = ToGridCell(clientPos);
             panelButtonShadow.Location = new Point(cell.X * m_ctrl.GetGridSize(), cell.Y * m_ctrl.GetGridSize());
             panelButtonShadow.Show();
         }
@@ -367,10 +364,9 @@ namespace MELVOBEX
         /// <summary>
         /// Pixels to grid cells.
         /// </summary>
-        private Point rw(ValueType clientPoint)
+        private Point ToGridCell(Point clientPoint)
         {
-            var point = (Point)clientPoint;
-            return new Point(point.X / m_ctrl.GetGridSize(), point.Y / m_ctrl.GetGridSize());
+            return new Point(clientPoint.X / m_ctrl.GetGridSize(), clientPoint.Y / m_ctrl.GetGridSize());
         }
 
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
@@ -413,8 +409,7 @@ namespace MELVOBEX
         {
             foreach (Control ctrl in this.Controls)
             {
-                var hdl = ctrl.Handle;
-                if (hdl == btnHandle)
+                if (ctrl.Handle == btnHandle)
                 {
                     ((Button)ctrl).Text = m_ctrl.GetButtonLabel(btnHandle);
                 }
@@ -455,36 +450,30 @@ namespace MELVOBEX
         }
 
         /// <summary>
-        /// posClient and the shadow location are converted to grid cells by rw. Each side is at
+        /// posClient and the shadow location are converted to grid cells by ToGridCell. Each side is at
         /// least one cell, measured inclusively from the shadow's top-left cell. For example,
         /// shadow cell (2,3) and pointer cell (4,3) give a size of 3 by 1. The shadow is resized
         /// only if the control accepts the geometry.
         /// </summary>
-        private void ResizeButtonShadow(Button btn, ValueType posClient)
+        private void ResizeButtonShadow(Button btn, Point posClient)
         {
             if (btn != null)
             {
-                var resizePos = this.rw(posClient);
+                var resizePos = this.ToGridCell(posClient);
                 
                 Geometory geom = new Geometory();
-                geom.Pos = this.rw(panelButtonShadow.Location);
+                geom.Pos = this.ToGridCell(panelButtonShadow.Location);
 
                 var width = (resizePos.X + 1 - geom.Pos.X) < 1 ? 1 : (resizePos.X + 1 - geom.Pos.X);
                 var height = (resizePos.Y + 1 - geom.Pos.Y) < 1 ? 1 : (resizePos.Y + 1 - geom.Pos.Y);
                 geom.Size = new Size(width, height);
 
-                var hdl = btn.Handle;
-                if (m_ctrl.TestGeometory(hdl, geom))
+                if (m_ctrl.TestGeometory(btn.Handle, geom))
                 {
                     // Grid cells are converted back to pixels; with a grid size of 20, 3 by 1
                     // cells becomes 60 by 20.
                     panelButtonShadow.Size = new Size(m_ctrl.GetGridSize() * geom.Size.Width, m_ctrl.GetGridSize() * geom.Size.Height);
                 }
-
-                // Disposes geom only if it implements IDisposable.
-                var disposable = (object)geom as IDisposable;
-                if (disposable != null)
-                    disposable.Dispose();
             }
         }
 
@@ -507,7 +496,7 @@ namespace MELVOBEX
         /// point, applies that size to the button and reports it, then leaves resize mode and
         /// releases capture. It does nothing unless a resize is in progress.
         /// </summary>
-        private void DoResizeButton(ValueType pos)
+        private void DoResizeButton(Point pos)
         {
             if (btnResizing != null)
             {
@@ -529,12 +518,10 @@ namespace MELVOBEX
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            var shortcutMatched = m_ctrl.ExecuteShortcutKey(keyData);
-            if (shortcutMatched)
+            if (m_ctrl.ExecuteShortcutKey(keyData))
                 return true;
 
-            var preformed = base.ProcessCmdKey(ref msg, keyData);
-            return preformed;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         /// <summary>

@@ -133,7 +133,7 @@ namespace MELVOBEX
         }
         void OnChangeNumAfter()
         {
-            m_ctrl.SetWaitTime((decimal)numAfterHour.Value, (decimal)numAfterMinute.Value);
+            m_ctrl.SetWaitTime(numAfterHour.Value, numAfterMinute.Value);
         }
         private void numAfterHour_ValueChanged(object sender, EventArgs e)
         {
@@ -147,8 +147,7 @@ namespace MELVOBEX
 
         private void dateTimeAt_ValueChanged(object sender, EventArgs e)
         {
-            DateTime valid = dateTimeAt.Value;
-            m_ctrl.SetInvokeTime(valid);
+            m_ctrl.SetInvokeTime(dateTimeAt.Value);
         }
 
         /// <summary>
@@ -190,22 +189,22 @@ namespace MELVOBEX
         /// </summary>
         private void numRepeatHour_ValueChanged(object sender, EventArgs e)
         {
-            m_ctrl.SetRepeat(Decimal.ToInt32((decimal)(numRepeatHour.Value)), Decimal.ToInt32((decimal)(numRepeatMinute.Value)));
+            m_ctrl.SetRepeat(Decimal.ToInt32(numRepeatHour.Value), Decimal.ToInt32(numRepeatMinute.Value));
         }
 
         private void numRepeatMinute_ValueChanged(object sender, EventArgs e)
         {
-            m_ctrl.SetRepeat(Decimal.ToInt32((decimal)(numRepeatHour.Value)), Decimal.ToInt32((decimal)(numRepeatMinute.Value)));
+            m_ctrl.SetRepeat(Decimal.ToInt32(numRepeatHour.Value), Decimal.ToInt32(numRepeatMinute.Value));
         }
 
         private void numDurationHour_ValueChanged(object sender, EventArgs e)
         {
-            m_ctrl.SetDuration(Decimal.ToInt32((decimal)(numDurationHour.Value)), Decimal.ToInt32((decimal)(numDurationMinute.Value)));
+            m_ctrl.SetDuration(Decimal.ToInt32(numDurationHour.Value), Decimal.ToInt32(numDurationMinute.Value));
         }
 
         private void numDurationMinute_ValueChanged(object sender, EventArgs e)
         {
-            m_ctrl.SetDuration(Decimal.ToInt32((decimal)(numDurationHour.Value)), Decimal.ToInt32((decimal)(numDurationMinute.Value)));
+            m_ctrl.SetDuration(Decimal.ToInt32(numDurationHour.Value), Decimal.ToInt32(numDurationMinute.Value));
         }
     }
 }

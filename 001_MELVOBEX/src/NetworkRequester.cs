@@ -39,11 +39,11 @@ namespace MELVOBEX
 			try {
 				// The local shadows the field so the field is only set once the constructor has
 				// connected.
-				TcpClient m_client = new TcpClient (serverAddress, 9995);
+				TcpClient m_client = new TcpClient (serverAddress, Controller.SERVER_TCP_PORT);
 				this.m_client = m_client;
 				NetworkStream stream = m_client.GetStream ();
-				m_reader = new StreamReader ((Stream)stream, Encoding.UTF8);
-				m_writer = new StreamWriter ((Stream)stream, Encoding.UTF8);
+				m_reader = new StreamReader (stream, Encoding.UTF8);
+				m_writer = new StreamWriter (stream, Encoding.UTF8);
 				string value = m_reader.ReadLine ();
 				System.Diagnostics.Debug.WriteLine (value);
 				// A null line means the server closed before greeting.
@@ -60,7 +60,6 @@ namespace MELVOBEX
 				CloseConnection ();
 				return false;
 			}
-			GC.KeepAlive (this);
 			return true;
 		}
 
@@ -70,29 +69,24 @@ namespace MELVOBEX
 		/// </summary>
 		public bool CloseConnection ()
 		{
-			IOException ex = null;
-			IOException ex2 = null;
 			if (IsOpen ()) {
 				try {
 					m_writer.WriteLine (Controller.NETREQ_BYE);
 					m_writer.Flush ();
 					m_reader = null;
 					m_writer = null;
-				} catch (IOException ex3) {
-					ex2 = ex3;
-					System.Diagnostics.Debug.WriteLine (ex2.Message);
+				} catch (IOException ex) {
+					System.Diagnostics.Debug.WriteLine (ex.Message);
 				}
 			}
 			if (m_client != null) {
 				try {
 					m_client.Close ();
 					m_client = null;
-				} catch (IOException ex4) {
-					ex = ex4;
+				} catch (IOException ex) {
 					System.Diagnostics.Debug.WriteLine (ex.Message);
 				}
 			}
-			GC.KeepAlive (this);
 			return true;
 		}
 
@@ -103,23 +97,17 @@ namespace MELVOBEX
 		public bool Send (Stream stream)
 		{
 			stream.Position = 0L;
-			bool result = Write (new StreamReader (stream).ReadToEnd ());
-			GC.KeepAlive (this);
-			return result;
+			return Write (new StreamReader (stream).ReadToEnd ());
 		}
 
 		public bool Send (string strCommand)
 		{
-			bool result = Write (Controller.NETREQ_COMMAND + "," + strCommand);
-			GC.KeepAlive (this);
-			return result;
+			return Write (Controller.NETREQ_COMMAND + "," + strCommand);
 		}
 
 		public bool Send (Infrared command)
 		{
-			bool result = Send (command.Name);
-			GC.KeepAlive (this);
-			return result;
+			return Send (command.Name);
 		}
 
 		public bool SendLED ()
@@ -129,7 +117,6 @@ namespace MELVOBEX
 			}
 			m_writer.WriteLine (Controller.NETREQ_LED);
 			m_writer.Flush ();
-			GC.KeepAlive (this);
 			return true;
 		}
 
@@ -148,24 +135,19 @@ namespace MELVOBEX
 			}
 			NetworkStream networkStream = reader.BaseStream as NetworkStream;
 			if (networkStream == null) {
-				GC.KeepAlive (this);
 				return false;
 			}
 			if (!networkStream.CanRead) {
-				GC.KeepAlive (this);
 				return false;
 			}
 			if (!networkStream.CanWrite) {
-				GC.KeepAlive (this);
 				return false;
 			}
 			TcpClient client = m_client;
 			if (client == null) {
 				return false;
 			}
-			bool connected = client.Connected;
-			GC.KeepAlive (this);
-			return connected;
+			return client.Connected;
 		}
 
 		/// <summary>
@@ -177,7 +159,6 @@ namespace MELVOBEX
 			NetworkStream networkStream = null;
 			StreamWriter streamWriter = null;
 			string text = null;
-			IOException ex = null;
 			if (memoryStream == null) {
 				return false;
 			}
@@ -216,12 +197,10 @@ namespace MELVOBEX
 					return false;
 				}
 				memoryStream.Seek (0L, SeekOrigin.Begin);
-			} catch (IOException ex2) {
-				ex = ex2;
+			} catch (IOException ex) {
 				MessageBox.Show (ex.Message);
 				return false;
 			}
-			GC.KeepAlive (this);
 			return true;
 		}
 
@@ -234,7 +213,6 @@ namespace MELVOBEX
 				return false;
 			}
 			if (string.IsNullOrEmpty (str)) {
-				GC.KeepAlive (this);
 				return false;
 			}
 			try {
@@ -244,7 +222,6 @@ namespace MELVOBEX
 				MessageBox.Show (ex.Message);
 				return false;
 			}
-			GC.KeepAlive (this);
 			return true;
 		}
 	}

@@ -89,9 +89,7 @@ namespace MELVOBEX.Model
         /// </summary>
         public new Type GetType()
         {
-            Type    type = ModelType(thisType);
-
-            return type;
+            return ModelType(thisType);
         }
         private static Type ModelType(string name)
         {

@@ -19,8 +19,7 @@ namespace MELVOBEX.Model.Val
 
         public override string ToString()
         {
-            string dispStr = "[" + this.Name + "]";
-            return dispStr;
+            return "[" + this.Name + "]";
         }
 
         private string path;
@@ -53,8 +52,7 @@ namespace MELVOBEX.Model.Val
 
         public override string ToString()
         {
-            string dispStr = "[" + this.Name + "]";
-            return dispStr;
+            return "[" + this.Name + "]";
         }
 
         private string host;

@@ -125,9 +125,7 @@ namespace MELVOBEX.Model.Val
 		/// </summary>
 		public byte[] Get()
 		{
-			var ret = data.v;
-			GC.KeepAlive(this);
-			return ret;
+			return data.v;
 		}
 		public override String ToString()
 		{

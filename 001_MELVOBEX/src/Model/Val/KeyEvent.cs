@@ -18,9 +18,7 @@ namespace MELVOBEX.Model.Val
             m_keys = new List<CShortcutKeyConfig>();
         }
         public override string ToString() {
-            string  str = $"[{Name}]";
-
-            return str;
+            return $"[{Name}]";
         }
         public List<CShortcutKeyConfig> Keys {
             get {

@@ -24,7 +24,6 @@ namespace MELVOBEX.Model.Val
 			this.Commands = new MacroCommands();
 			// Matches the minimum of the interval control, which accepts 1 to 600.
 			this.Interval = 1;
-			GC.KeepAlive(this);
 		}
 
 		public string Name

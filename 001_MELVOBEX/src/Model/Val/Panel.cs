@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
@@ -52,7 +51,6 @@ namespace MELVOBEX.Model.Val
 		/// Matches only when the reader is positioned on an element named "Geometory"; the
 		/// comparison is case-sensitive.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool Check(XmlReader reader)
 		{
 			return reader.Name == Geometory.TAG_MAIN;
@@ -175,7 +173,6 @@ namespace MELVOBEX.Model.Val
 			}
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool Check(XmlReader reader)
 		{
 			return reader.Name == CommandButton.TAG_MAIN;
@@ -299,12 +296,10 @@ namespace MELVOBEX.Model.Val
 
 		public bool WindowStatic
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
 				return this.m_windowStatic;
 			}
-			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
 				this.m_windowStatic = value;
@@ -335,7 +330,6 @@ namespace MELVOBEX.Model.Val
 			return this.m_name;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool Check(XmlReader reader)
 		{
 			return reader.Name == Panel.TAG_MAIN;

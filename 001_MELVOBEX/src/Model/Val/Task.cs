@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 using System.Xml;
 
 namespace MELVOBEX.Model.Val
@@ -80,9 +79,7 @@ namespace MELVOBEX.Model.Val
 		}
 
 		public bool Repeat {
-			[return: MarshalAs (UnmanagedType.U1)]
 			get { return m_repeat; }
-			[param: MarshalAs (UnmanagedType.U1)]
 			set { m_repeat = value; }
 		}
 
@@ -107,9 +104,7 @@ namespace MELVOBEX.Model.Val
 		}
 
 		public bool Enabled {
-			[return: MarshalAs (UnmanagedType.U1)]
 			get { return m_enabled; }
-			[param: MarshalAs (UnmanagedType.U1)]
 			set { m_enabled = value; }
 		}
 
@@ -121,7 +116,6 @@ namespace MELVOBEX.Model.Val
 		/// <summary>
 		/// True only when the reader is positioned on an element named Task.
 		/// </summary>
-		[return: MarshalAs (UnmanagedType.U1)]
 		public static bool Check (XmlReader reader)
 		{
 			return reader.Name == TAG_MAIN;

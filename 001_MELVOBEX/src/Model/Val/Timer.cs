@@ -49,16 +49,10 @@ namespace MELVOBEX.Model.Val
         public override string ToString()
         {
             if (m_timer != null) {  // Running
-                string  name   = m_name;
-                string  str    = $"{name} : Running";
-
-                return str;
+                return $"{m_name} : Running";
             }
             else {  // Disabled
-                string  name   = m_name;
-                string  str    = $"{name} : Disabled";
-
-                return str;
+                return $"{m_name} : Disabled";
             }
         }
         public Timer op_Assign(Timer src)

@@ -67,7 +67,7 @@ namespace MELVOBEX.Tests
         {
             var key = new KeyEvent { Name = "Play", WindowClass = "Player", WindowTitle = "Movie", UseTitle = true };
             var space = new CShortcutKeyConfig();
-            space.op_Assign(Keys.Space);
+            space.Assign(Keys.Space);
             key.Keys.Add(space);
             var dlg = Open(key);
             Assert.Equal(1, Find<ListBox>(dlg, "listKeys").Items.Count);

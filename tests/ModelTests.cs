@@ -30,7 +30,7 @@ namespace MELVOBEX.Tests
             for (byte b = 0; b < 240; b++) ir.Push((byte)(b * 7));
             var key = new KeyEvent { Name = "Play", WindowClass = "Player", WindowTitle = "Movie", UseTitle = true };
             var shortcut = new CShortcutKeyConfig();
-            shortcut.op_Assign(Keys.P | Keys.Control);
+            shortcut.Assign(Keys.P | Keys.Control);
             key.Keys.Add(shortcut);
             set.command.Add(ir);
             set.command.Add(key);
@@ -108,7 +108,7 @@ namespace MELVOBEX.Tests
             Assert.Equal(Keys.Control, CShortcutKeyConfig.translate("Control"));
 
             var key = new CShortcutKeyConfig();
-            key.op_Assign(Keys.F5 | Keys.Shift);
+            key.Assign(Keys.F5 | Keys.Shift);
             var serializer = new XmlSerializer(typeof(CShortcutKeyConfig));
             var text = new StringWriter();
             serializer.Serialize(text, key);

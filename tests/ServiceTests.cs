@@ -48,7 +48,7 @@ read -t 5 line <&3; printf 'COMMAND,Touch\r\n' >&3; sleep 0.5; printf 'COMMAND,F
             new DataContractJsonSerializer(typeof(NetworkMessage)).WriteObject(json, sent);
             var text = System.Text.Encoding.UTF8.GetString(json.ToArray());
 
-            var native = new std.bo { pointer = (char*)Marshal.StringToHGlobalUni(text), size = (uint)text.Length, reserved = (uint)text.Length };
+            var native = new std.wstring { pointer = (char*)Marshal.StringToHGlobalUni(text), size = (uint)text.Length, reserved = (uint)text.Length };
             var received = new NetworkMessage();
             Assert.True(received.Create(&native));
             Marshal.FreeHGlobal((IntPtr)native.pointer);

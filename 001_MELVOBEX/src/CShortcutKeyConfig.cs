@@ -31,7 +31,7 @@ public class CShortcutKeyConfig : System.Xml.Serialization.IXmlSerializable
 	/// 代入演算子の定義。
 	/// </summary>
 	/// <param name="value">代入したい Keys オブジェクト</param>
-	public Keys op_Assign( Keys value ) {
+	public Keys Assign( Keys value ) {
 		this.keys = value;
 		return value;
 	}

@@ -388,36 +388,36 @@ namespace MELVOBEX
             GetCtrl(modelSet.macro[idx]).Execute();
         }
 
-        protected void raise_OnConnectionChange(string value0, int value1)
+        protected void RaiseOnConnectionChange(string address, int idx)
         {
             OnConnectionChangeHandler handler = OnConnectionChange;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(address, idx);
             }
         }
-        protected void raise_OnCommandSelectionChange(int value0)
+        protected void RaiseOnCommandSelectionChange(int idx)
         {
             OnCommandSelectionChangeHandler handler = OnCommandSelectionChange;
             if (handler != null)
             {
-                handler(value0);
+                handler(idx);
             }
         }
-        protected void raise_OnStatusTextChange(string value0)
+        protected void RaiseOnStatusTextChange(string statusText)
         {
             OnChangeStatusTextHandler handler = OnStatusTextChange;
             if (handler != null)
             {
-                handler(value0);
+                handler(statusText);
             }
         }
-        protected void raise_OnUpdateTimerList(int value0)
+        protected void RaiseOnUpdateTimerList(int idx)
         {
             OnUpdateTimerListHandler handler = OnUpdateTimerList;
             if (handler != null)
             {
-                handler(value0);
+                handler(idx);
             }
         }
 

@@ -302,7 +302,7 @@ namespace MELVOBEX
 			PanelButton panelButton = this.FindPanelButton(btnHandle);
 			if (panelButton != null)
 			{
-				panelButton.ShortcutKey.op_Assign(shortcutKey);
+				panelButton.ShortcutKey.Assign(shortcutKey);
 			}
 		}
 

@@ -122,12 +122,12 @@ namespace MELVOBEX
 		public void ApplyChanges ()
 		{
 			Abort (m_model);
-			m_model.op_Assign (m_changes);
+			m_model.Assign (m_changes);
 		}
 
 		public void DiscardChanges ()
 		{
-			m_changes.op_Assign (m_model);
+			m_changes.Assign (m_model);
 		}
 
 		public static void Abort (MELVOBEX.Model.Val.Timer model)

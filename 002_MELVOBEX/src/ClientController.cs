@@ -146,7 +146,7 @@ namespace MELVOBEX
             m_addressHistory.Insert(0, serverAddress);
 
             // 内部的に更新できたのでイベントを発生させる。
-            raise_OnConnectionChange(string.Format("{0}",serverAddress), 0);
+            RaiseOnConnectionChange(string.Format("{0}",serverAddress), 0);
 
             bool isOK;
             // The result comes from the requester's state after Connect, not from a return value
@@ -172,7 +172,7 @@ namespace MELVOBEX
             this.m_requester.CloseConnection();
 
             // どこからも切られたことになるのでイベントを発生させる
-            raise_OnConnectionChange("", 0);
+            RaiseOnConnectionChange("", 0);
         }
 
 
@@ -389,7 +389,7 @@ namespace MELVOBEX
                 {
                     // Listeners get a disconnected event so the UI reflects the state even when no
                     // attempt was made.
-                    this.raise_OnConnectionChange("", 0);
+                    this.RaiseOnConnectionChange("", 0);
                 }
             }
             else
@@ -412,7 +412,7 @@ namespace MELVOBEX
                 }
 
                 // 接続に失敗していた場合はイベントを発生させる。
-                this.raise_OnConnectionChange("", 0);
+                this.RaiseOnConnectionChange("", 0);
             }
 
             return true;

@@ -230,7 +230,7 @@ namespace MELVOBEX
             foreach (string item in listKeys.Items)
             {
                 CShortcutKeyConfig key = new CShortcutKeyConfig();
-                key.op_Assign((Keys)keysCnv.ConvertFromString(item));
+                key.Assign((Keys)keysCnv.ConvertFromString(item));
                 model.Keys.Add(key);
             }
             DialogResult = System.Windows.Forms.DialogResult.OK;

@@ -277,7 +277,7 @@ namespace MELVOBEX
             }
 
             cmdSet.Add(command);
-            raise_OnCommandSelectionChange(cmdSet.Count - 1);
+            RaiseOnCommandSelectionChange(cmdSet.Count - 1);
 
             GC.KeepAlive(this);
             return true;
@@ -765,7 +765,7 @@ namespace MELVOBEX
         public override void CloseConnection()
         {
             ctrlInfrared.CloseSerialPort();
-            raise_OnConnectionChange("", 0);
+            RaiseOnConnectionChange("", 0);
         }
 
         /// <summary>
@@ -881,7 +881,7 @@ namespace MELVOBEX
                     m_clientProcessors.Add(cp);
 
                     remoteEP = cp.GetClientEndPoint();
-                    raise_OnConnectionChange(string.Format("{0}", remoteEP.Address), cp.GetIndex());
+                    RaiseOnConnectionChange(string.Format("{0}", remoteEP.Address), cp.GetIndex());
 
                     Monitor.Exit(this);
                 }

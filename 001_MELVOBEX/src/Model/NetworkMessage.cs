@@ -22,16 +22,16 @@ namespace MELVOBEX.Model
             knownTypes = new List<string>();
             content = "";
         }
-        public unsafe bool Create(std.bo *json)
+        public unsafe bool Create(std.wstring *json)
         {
             try {
                 var stream = new MemoryStream();
                 var writer = new StreamWriter(stream);
-                char *chars = (char *)json;
-                uint reservedSize = *(uint *)((byte *)json + 20);
+                char *chars = json->buffer;
+                uint reservedSize = json->reserved;
 
                 if (reservedSize >= 8) {
-                    chars = *(char **)json;
+                    chars = json->pointer;
                 }
                 writer.Write(new string(chars));
                 writer.Flush();

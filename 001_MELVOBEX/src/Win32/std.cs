@@ -12,7 +12,7 @@ namespace MELVOBEX.Win32
         /// size (byte 20) is 8 or more, the first field is a pointer to the characters instead.
         /// </summary>
         [StructLayout(LayoutKind.Explicit, Size = 24)]
-        public unsafe struct bo
+        public unsafe struct wstring
         {
             [FieldOffset(0)] public fixed char buffer[8];
             [FieldOffset(0)] public char* pointer;

@@ -32,7 +32,7 @@ namespace MELVOBEX.Model {
 		// Runtime
 		private ValueType		objHandle;
 		/// <summary>
-		/// Runtime state only; kept out of serialization and shared, not cloned, by op_Assign.
+		/// Runtime state only; kept out of serialization and shared, not cloned, by Assign.
 		/// </summary>
 		[XmlIgnore()]
 		public Thread				m_worker;
@@ -49,7 +49,7 @@ namespace MELVOBEX.Model {
 		}
 
 		public RSTimer(RSTimer src) {
-			op_Assign(src);
+			Assign(src);
 		}
 
 		public RSTimer() {
@@ -84,7 +84,7 @@ namespace MELVOBEX.Model {
 		/// Shallow copy: the TimeSpan wrappers, thread, timer and event are shared with src, so
 		/// changing one through either object affects both.
 		/// </summary>
-		public RSTimer op_Assign(RSTimer src) {
+		public RSTimer Assign(RSTimer src) {
 			Name = src.Name;
 			Command = src.Command;
 			TimeRelative = src.TimeRelative;

@@ -10,11 +10,11 @@ namespace MELVOBEX.Model {
 		/// Copies the value, not a reference; the ref only avoids a copy in the call.
 		/// </summary>
 		public TimeSpan(ref System.TimeSpan src) {
-			op_Assign(ref src);
+			Assign(ref src);
 		}
 
 		public TimeSpan(TimeSpan src) {
-			op_Assign(src);
+			Assign(src);
 		}
 
 		/// <summary>
@@ -27,7 +27,7 @@ namespace MELVOBEX.Model {
 			return obj.val;
 		}
 
-		public TimeSpan op_Assign(TimeSpan src) {
+		public TimeSpan Assign(TimeSpan src) {
 			val = src.val;
 			return (this);
 		}

@@ -19,13 +19,13 @@ namespace MELVOBEX.Model.Val
         {
         }
         public System.TimeSpan op_Implicit() => val;
-        public ref System.TimeSpan op_Assign(ref System.TimeSpan value)
+        public ref System.TimeSpan Assign(ref System.TimeSpan value)
         {
             val = value;
 
             return ref val;
         }
-        public TimeSpan op_Assign(TimeSpan src)
+        public TimeSpan Assign(TimeSpan src)
         {
             val = src.val;
 

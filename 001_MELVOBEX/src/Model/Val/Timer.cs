@@ -32,7 +32,7 @@ namespace MELVOBEX.Model.Val
 
         public Timer(Timer src)
         {
-            op_Assign(src);
+            Assign(src);
         }
         public Timer()
         {
@@ -55,7 +55,7 @@ namespace MELVOBEX.Model.Val
                 return $"{m_name} : Disabled";
             }
         }
-        public Timer op_Assign(Timer src)
+        public Timer Assign(Timer src)
         {
             m_name           = src.m_name;
             m_command        = src.m_command;

@@ -68,13 +68,13 @@ namespace MELVOBEX.Model.Val
         /// <summary>
         /// Returns a reference to the stored value, so the caller can change it in place.
         /// </summary>
-        public ref System.TimeSpan op_Assign(ref System.TimeSpan value) {
+        public ref System.TimeSpan Assign(ref System.TimeSpan value) {
 
             this.val = value;
             return ref this.val;
         }
 
-        public TimeSpan op_Assign(TimeSpan src) {
+        public TimeSpan Assign(TimeSpan src) {
             this.val = src.val;
             return this;
         }

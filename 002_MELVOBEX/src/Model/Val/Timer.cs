@@ -37,7 +37,7 @@ namespace MELVOBEX.Model.Val
         /// </summary>
         public Timer(Timer src)
         {
-            op_Assign(src);
+            Assign(src);
         }
 
         public Timer()
@@ -49,7 +49,7 @@ namespace MELVOBEX.Model.Val
             m_waitTime = new TimeSpan(ref oneMinute);
             DateTime now = DateTime.Now;
             m_invokeTime = new DateTime(now.Year, now.Month, now.Day, 9, 0, 0);
-            // Each field gets its own wrapper, so changing one through op_Assign does not change
+            // Each field gets its own wrapper, so changing one through Assign does not change
             // the others.
             m_repeat = new TimeSpan(ref oneMinute);
             m_duration = new TimeSpan(ref oneMinute);
@@ -70,7 +70,7 @@ namespace MELVOBEX.Model.Val
 
         #region Properties
 
-        public Timer op_Assign(Timer src) {
+        public Timer Assign(Timer src) {
             m_name = src.m_name;
             m_command = src.m_command;
             m_timeRelative = src.m_timeRelative;

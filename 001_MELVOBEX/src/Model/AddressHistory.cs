@@ -6,7 +6,6 @@ namespace MELVOBEX.Model
 	/// <summary>
 	/// Bindable list of address strings; adds nothing beyond BindingList.
 	/// </summary>
-	[System.Reflection.DefaultMember("Item")]
 	public class AddressHistory : BindingList<String>
 	{
 		public AddressHistory() { }

@@ -9,7 +9,6 @@ namespace MELVOBEX.Model
 	/// A bindable list of Command objects, also used as the drag-and-drop payload type between
 	/// windows.
 	/// </summary>
-	[System.Reflection.DefaultMember("Item")]
 	public class CommandSet : BindingList<Command>, ITypedList
 	{
 		/// <summary>

@@ -7,7 +7,6 @@ namespace MELVOBEX.Model
 	/// <summary>
 	/// Bindable list of Panel objects; adds nothing beyond BindingList.
 	/// </summary>
-	[System.Reflection.DefaultMember("Item")]
 	public class PanelSet : BindingList<Panel>
 	{
 		public PanelSet() { }

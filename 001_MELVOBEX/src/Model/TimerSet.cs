@@ -7,7 +7,6 @@ namespace MELVOBEX.Model
 	/// <summary>
 	/// Bindable list of Timer objects; adds nothing beyond BindingList.
 	/// </summary>
-	[System.Reflection.DefaultMember("Item")]
 	public class TimerSet : BindingList<Timer>
 	{
 		public TimerSet() { }

@@ -10,7 +10,6 @@ namespace MELVOBEX.Model.Val
 	/// <summary>
 	/// Ordered macro steps: a string is the name of an infrared command, a MacroWait is a pause.
 	/// </summary>
-	[System.Reflection.DefaultMember("Item")]
 	public class MacroCommands : BindingList<Object>, IXmlSerializable
 	{
 		public XmlSchema GetSchema()

@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
-using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 namespace MELVOBEX
@@ -47,9 +46,7 @@ namespace MELVOBEX
         /// <returns>シリアルポートの状態(true:開いている(使用中), false:開いていない(使用可能))</returns>
         public bool IsSerialPortOpen()
         {
-            bool result = m_serialPort.IsOpen;
-            GC.KeepAlive(this);
-            return result;
+            return m_serialPort.IsOpen;
 
         }
 
@@ -247,19 +244,16 @@ namespace MELVOBEX
             catch (UnauthorizedAccessException ex)
             {
                 errMsg = ex.Message;
-                GC.KeepAlive(this);
                 return false;
             }
             catch (IOException ex)
             {
                 errMsg = ex.Message;
-                GC.KeepAlive(this);
                 return false;
             }
             catch (ArgumentException ex)
             {
                 errMsg = ex.Message;
-                GC.KeepAlive(this);
                 return false;
             }
             // True only means Open succeeded; nothing has been sent or received yet.
@@ -286,7 +280,6 @@ namespace MELVOBEX
             {
                 this.ctrl = c;
                 this.ctrl?.handlerChangeInfraredStatus?.Invoke(Status.Receive);
-                GC.KeepAlive(this);
             }
 
             private void destruct()
@@ -303,7 +296,6 @@ namespace MELVOBEX
                 }
             }
 
-            [HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose(bool disposing)
             {
                 if (disposing)
@@ -320,11 +312,9 @@ namespace MELVOBEX
             {
                 Dispose(true);
                 GC.SuppressFinalize(this);
-                GC.KeepAlive(this);
             }
         }
 
-        [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose(bool disposing)
         {
             if (disposing)
@@ -333,14 +323,12 @@ namespace MELVOBEX
                 // here.
                 this.m_serialPort.Dispose();
             }
-            GC.KeepAlive(this);
         }
 
         public void Dispose()
         {
             Dispose(true);
             GC.SuppressFinalize(this);
-            GC.KeepAlive(this);
         }
 
         /// <summary>

@@ -76,7 +76,6 @@ namespace MELVOBEX
             {
                 container.Dispose();
             }
-            GC.KeepAlive(this);
         }
 
         private void InitializeComponent()
@@ -286,7 +285,6 @@ namespace MELVOBEX
             {
                 textPath.Text = openFileDialog.FileName;
             }
-            GC.KeepAlive(this);
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -303,7 +301,6 @@ namespace MELVOBEX
             {
                 this.textName.Focus();
                 this.textName.SelectAll();
-                GC.KeepAlive(this);
                 return;
             }
             
@@ -331,7 +328,6 @@ namespace MELVOBEX
                 textPath.Text = model.Path;
                 textArg.Text = model.Arg;
             }
-            GC.KeepAlive(this);
         }
 
         public override void Init(List<Command> models)
@@ -345,7 +341,6 @@ namespace MELVOBEX
         {
             labelName.Text = message;
             textName.Visible = false;
-            GC.KeepAlive(this);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace MELVOBEX
             {
                 if (disposing)
                 {
-                    Dispose_Injected_0();
+                    DisposeComponents();
                 }
             }
 
@@ -70,14 +70,13 @@ namespace MELVOBEX
             }
         }
 
-        private void Dispose_Injected_0()
+        private void DisposeComponents()
         {
             System.ComponentModel.Container container = components;
             if (container != null)
             {
                 container.Dispose();
             }
-            GC.KeepAlive(this);
         }
 
         void InitializeComponent()
@@ -267,11 +266,9 @@ namespace MELVOBEX
         {
             // Capturing the mouse to this form's handle sends mouse events here even while the
             // pointer is over another window, so a target can be picked by clicking on it.
-            IntPtr handle = Handle;
-            SetCapture((int)handle);
+            SetCapture((int)Handle);
             capturing = true;
             Cursor.Current = Cursors.Cross;
-            GC.KeepAlive(this);
         }
 
         void DlgCmdKeyboard_MouseClick(object sender, MouseEventArgs e)
@@ -287,7 +284,6 @@ namespace MELVOBEX
             // Keeps the pressed key from being typed into the box, so it holds only the name
             // written by PreviewKeyDown.
             e.SuppressKeyPress = true;
-            GC.KeepAlive(this);
         }
 
         void textKey_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
@@ -296,7 +292,6 @@ namespace MELVOBEX
             // than just "A".
             KeysConverter keysCnv = new KeysConverter();
             textKey.Text = keysCnv.ConvertToString(e.KeyData);
-            GC.KeepAlive(this);
         }
 
         void btnRemove_Click(object sender, EventArgs e)
@@ -310,7 +305,6 @@ namespace MELVOBEX
                     listKeys.Items.RemoveAt(listKeys.SelectedIndex);
                 }
             }
-            GC.KeepAlive(this);
         }
 
         void btnCancel_Click(object sender, EventArgs e)
@@ -323,7 +317,6 @@ namespace MELVOBEX
         {
             // The title box is editable only while the checkbox is ticked, and it starts ticked.
             textTitle.Enabled = chkTitle.Checked;
-            GC.KeepAlive(this);
         }
     }
 }

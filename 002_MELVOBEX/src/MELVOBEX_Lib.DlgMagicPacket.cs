@@ -23,7 +23,7 @@ namespace MELVOBEX
             {
                 if (disposing)
                 {
-                    Dispose_Injected_0();
+                    DisposeComponents();
                 }
             }
 
@@ -96,14 +96,13 @@ namespace MELVOBEX
         {
         }
 
-        private void Dispose_Injected_0()
+        private void DisposeComponents()
         {
             System.ComponentModel.Container container = components;
             if (container != null)
             {
                 container.Dispose();
             }
-            GC.KeepAlive(this);
         }
 
         // 'メモ: 以下のプロシージャは Windows Form デザイナで必要です
@@ -395,7 +394,6 @@ namespace MELVOBEX
             {
                 textName.Focus();
                 textName.SelectAll();
-                GC.KeepAlive(this);
                 return;
             }
             if (model == null)
@@ -440,7 +438,6 @@ namespace MELVOBEX
                     mac5.Text = model.Arg.Substring(10, 2);
                 }
             }
-            GC.KeepAlive(this);
         }
 
         void btnConvert_Click(object sender, EventArgs e)
@@ -483,7 +480,6 @@ namespace MELVOBEX
                 mac4.Text = "";
                 mac5.Text = "";
             }
-            GC.KeepAlive(this);
         }
         #endregion
     }

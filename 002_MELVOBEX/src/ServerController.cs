@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Json;
 using System.Threading;
 using System.Xml;
@@ -48,7 +47,6 @@ namespace MELVOBEX
         }
 
         #region override Controller
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Init(string configFilePath)
         {
             bool fSts;
@@ -77,11 +75,9 @@ namespace MELVOBEX
             fSts = conf.Deserialize(modelSet);
             if (fSts != true) return false;
 
-            GC.KeepAlive(this);
             return true;
         }
 
-        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public override bool Fin()
         {
             bool fSts = true;
@@ -101,8 +97,6 @@ namespace MELVOBEX
             if (fSts != true) return false;
 
             conf.Save(null);
-
-            GC.KeepAlive(this);
 
             return base.Fin();
         }
@@ -143,8 +137,6 @@ namespace MELVOBEX
                     ShowView(modelSet.panel[idx], true);
                 }
             }
-
-            GC.KeepAlive(this);
         }
 
         public override void ShowMacroView(int idx)
@@ -156,22 +148,16 @@ namespace MELVOBEX
                     ShowView(modelSet.macro[idx], true);
                 }
             }
-
-            GC.KeepAlive(this);
         }
         #endregion
         #endregion
 
         #region handle configure xml
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Import(string fileName)
         {
-            bool fSts = ImportXml(File.ReadAllText(fileName));
-            GC.KeepAlive(this);
-            return fSts;
+            return ImportXml(File.ReadAllText(fileName));
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ImportXml(string xmlString)
         {
             MemoryStream memoryStream = new MemoryStream();
@@ -186,27 +172,21 @@ namespace MELVOBEX
                 System.Windows.Forms.MessageBox.Show("Detect duplicated item name(s). Renamed automatically.");
             }
 
-            GC.KeepAlive(this);
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Export(string fileName)
         {
             Debug.WriteLine("FileName:" + fileName);
             if (!conf.Serialize(modelSet))
             {
-                GC.KeepAlive(this);
                 return false;
             }
-            bool fSts = conf.Save(fileName);
-            GC.KeepAlive(this);
-            return fSts;
+            return conf.Save(fileName);
         }
         #endregion
 
         #region receive/cancel
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ReceiveStart(Val.Infrared model)
         {
             bool fSts;
@@ -218,11 +198,9 @@ namespace MELVOBEX
             m_receiveWorker.Name = "ServerController::Receive";
             m_receiveWorker.Start();
 
-            GC.KeepAlive(this);
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ReceiveCancel()
         {
             bool fSts;
@@ -230,13 +208,11 @@ namespace MELVOBEX
             fSts = ctrlInfrared.CancelReceive();
             if (fSts != true) return false;
 
-            GC.KeepAlive(this);
             return true;
         }
         #endregion
 
         #region command
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool AddCommand(Val.Command command)
         {
             bool fSts;
@@ -272,14 +248,12 @@ namespace MELVOBEX
             fSts = HasCommandName(command.Name, -1);
             if (fSts == true)
             {
-                GC.KeepAlive(this);
                 return false;
             }
 
             cmdSet.Add(command);
             RaiseOnCommandSelectionChange(cmdSet.Count - 1);
 
-            GC.KeepAlive(this);
             return true;
         }
         #endregion
@@ -303,7 +277,6 @@ namespace MELVOBEX
 
             memoryStream.Seek(0, SeekOrigin.Begin);
 
-            GC.KeepAlive(this);
             return memoryStream;
         }
 
@@ -323,7 +296,6 @@ namespace MELVOBEX
 
             memoryStream.Seek(0, SeekOrigin.Begin);
 
-            GC.KeepAlive(this);
             return memoryStream;
         }
 
@@ -343,12 +315,10 @@ namespace MELVOBEX
 
             memoryStream.Seek(0, SeekOrigin.Begin);
 
-            GC.KeepAlive(this);
             return memoryStream;
         }
         #endregion handle command json
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ProcessNetworkRequest(int idxClient, string netReq)
         {
             MemoryStream memoryStream = new MemoryStream();
@@ -358,8 +328,6 @@ namespace MELVOBEX
 
             DataContractJsonSerializer jsonSerializer;
             Val.Infrared infrared = null;
-            System.Runtime.Serialization.SerializationException exception1 = null;
-            Exception exception2 = null;
 
             MemoryStream memorySend = null;
 
@@ -375,20 +343,17 @@ namespace MELVOBEX
                         memorySend = GetCommandListJson();
                         cp.Send(memorySend);
 
-                        GC.KeepAlive(this);
                         return true;
                     }
                 }
             }
             catch (System.Runtime.Serialization.SerializationException e)
             {
-                exception1 = e;
-                ChangeStatusText(3, exception1.ToString());
+                ChangeStatusText(3, e.ToString());
             }
             catch (Exception e)
             {
-                exception2 = e;
-                ChangeStatusText(3, exception2.ToString());
+                ChangeStatusText(3, e.ToString());
             }
 
             // IR command 文字列
@@ -399,20 +364,16 @@ namespace MELVOBEX
                 infrared = (Model.Val.Infrared)jsonSerializer.ReadObject(memoryStream);
                 if (infrared != null)
                 {
-                    bool fSts = Send(infrared.Name);
-                    GC.KeepAlive(this);
-                    return fSts;
+                    return Send(infrared.Name);
                 }
             }
             catch (System.Runtime.Serialization.SerializationException e)
             {
-                exception1 = e;
-                ChangeStatusText(3, exception1.ToString());
+                ChangeStatusText(3, e.ToString());
             }
             catch (Exception e)
             {
-                exception2 = e;
-                ChangeStatusText(3, exception2.ToString());
+                ChangeStatusText(3, e.ToString());
             }
 
             // IR
@@ -420,7 +381,6 @@ namespace MELVOBEX
             if (reqParam.Length < 1)
             {
                 ChangeStatusText(1, string.Format("Invalid network command : {0}", netReq));
-                GC.KeepAlive(this);
                 return false;
             }
 
@@ -447,7 +407,6 @@ namespace MELVOBEX
                 if (paramLen < 2)
                 {
                     ChangeStatusText(1, string.Format("Invalid command : type:{0} in {1}", reqParam[0], netReq));
-                    GC.KeepAlive(this);
                     return false;
                 }
                 string strCommand = reqParam[1];
@@ -463,7 +422,6 @@ namespace MELVOBEX
                 if (HasCommandName(strCommand, -1) != true)
                 {
                     ChangeStatusText(1, string.Format("Unknown command : {0} type:{1} in {2}", strCommand, reqParam[0], netReq));
-                    GC.KeepAlive(this);
                     return false;
                 }
                 Send(strCommand);
@@ -473,7 +431,6 @@ namespace MELVOBEX
                 if (reqParam.Length < 2)
                 {
                     ChangeStatusText(1, string.Format("Invalid command : type:{0} in {1}", reqParam[0], netReq));
-                    GC.KeepAlive(this);
                     return false;
                 }
                 ExecuteMacro(reqParam[1]);
@@ -491,7 +448,6 @@ namespace MELVOBEX
             else
             {
                 ChangeStatusText(1, string.Format("Unknown network command type : {0} in {1}", reqParam[0], netReq));
-                GC.KeepAlive(this);
                 return false;
             }
 
@@ -518,18 +474,15 @@ namespace MELVOBEX
         /// サーバとして選択されているかどうか
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsServer()
         {
             bool fSts = ctrlInfrared.IsSerialPortOpen();
-            GC.KeepAlive(this);
             if (fSts != true) return false;
 
             Thread thd = m_acceptConnection;
             if (thd == null) return false;
             if (thd.IsAlive == false)
             {
-                GC.KeepAlive(this);
                 return false;
             }
 
@@ -540,11 +493,9 @@ namespace MELVOBEX
         /// ローカルとして選択されているかどうか
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsLocal()
         {
             bool fSts = ctrlInfrared.IsSerialPortOpen();
-            GC.KeepAlive(this);
             return (fSts && (IsServer() == false));
         }
 
@@ -553,20 +504,17 @@ namespace MELVOBEX
             Val.ExtApp extApp = CtrlExtApp.CreateMELVOBEXServiceCmd();
             extApp.Arg = "/install";
             CtrlExtApp.Execute(extApp);
-            GC.KeepAlive(this);
         }
         public void ServiceUninstall()
         {
             Val.ExtApp extApp = CtrlExtApp.CreateMELVOBEXServiceCmd();
             extApp.Arg = "/install /u";
             CtrlExtApp.Execute(extApp);
-            GC.KeepAlive(this);
         }
         /// <summary>
         /// service として動作させる
         /// </summary>
         /// <returns>false:失敗</returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ServiceStart()
         {
             bool fSts;
@@ -595,7 +543,6 @@ namespace MELVOBEX
                 CloseAllTimerView();
             }
 
-            GC.KeepAlive(this);
             return fSts;
         }
 
@@ -603,7 +550,6 @@ namespace MELVOBEX
         /// service の動作を止める
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ServiceStop()
         {
             bool isSelfServerAsApp;
@@ -616,8 +562,6 @@ namespace MELVOBEX
             isSelfServerAsApp = (mode == Mode.Application);
             Debug.Assert(isSelfServerAsApp == true);
 
-            GC.KeepAlive(this);
-
             return StartNetworkServer();
         }
 
@@ -627,7 +571,6 @@ namespace MELVOBEX
         /// service が登録されているかどうか
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsServiceInstalled()
         {
             System.ServiceProcess.ServiceController[] scServices = System.ServiceProcess.ServiceController.GetServices();
@@ -635,7 +578,6 @@ namespace MELVOBEX
             {
                 if (scServices[idx].DisplayName == MELVOBEX_SERVICE_NAME)
                 {
-                    GC.KeepAlive(this);
                     return true;
                 }
             }
@@ -646,37 +588,28 @@ namespace MELVOBEX
         /// service が起動中かどうか
         /// </summary>
         /// <returns>起動中ならば true</returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsServiceRunning()
         {
-            Exception exception = null;
             try
             {
-                bool fSts =
-                    (new System.ServiceProcess.ServiceController(MELVOBEX_SERVICE_NAME).Status ==
+                return (new System.ServiceProcess.ServiceController(MELVOBEX_SERVICE_NAME).Status ==
                     System.ServiceProcess.ServiceControllerStatus.Running);
-                GC.KeepAlive(this);
-                return fSts;
             }
             catch (Exception e)
             {
-                exception = e;
-                Debug.WriteLine(exception.Message);
+                Debug.WriteLine(e.Message);
             }
-            GC.KeepAlive(this);
             return false;
         }
 
         /// <summary>
         /// 指定したシリアルポートで赤外線ユニットが応答するか
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool TestSerialPort(string portName)
         {
             return ctrlInfrared.Check(portName);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ValidateCommandName(Val.Command command, string name)
         {
             foreach (Val.Command chk in modelSet.command)
@@ -684,28 +617,23 @@ namespace MELVOBEX
                 if (chk.Equals(command)) continue;
                 if (chk.Name == name)
                 {
-                    GC.KeepAlive(this);
                     return false;
                 }
             }
-            GC.KeepAlive(this);
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool ResetItem(object model)
         {
             Val.Command command = (Model.Val.Command)model;
             if (modelSet.command.Contains(command))
             {
                 modelSet.command.ResetItem(modelSet.command.IndexOf(command));
-                GC.KeepAlive(this);
                 return true;
             }
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool ParseLibraryXml(string xmlStr, string* name, string* type, string* desc)
         {
             try
@@ -752,7 +680,6 @@ namespace MELVOBEX
         /// connection status
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsOpen()
         {
             if ((IsServer() == false) && (IsLocal() == false))
@@ -773,7 +700,6 @@ namespace MELVOBEX
         /// </summary>
         /// <param name="command"></param>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Send(Val.Command command)
         {
             bool fSts;
@@ -784,7 +710,6 @@ namespace MELVOBEX
             if (command.GetType() == typeof(Val.Infrared))
             {
                 fSts = ctrlInfrared.Execute((Val.Infrared)command);
-                GC.KeepAlive(this);
                 return fSts;
             }
             #endregion
@@ -794,11 +719,9 @@ namespace MELVOBEX
             {
                 if (mode != Mode.Application)
                 {
-                    GC.KeepAlive(this);
                     return false;
                 }
                 fSts = CtrlKeyEvent.Execute((Val.KeyEvent)command);
-                GC.KeepAlive(this);
                 return fSts;
             }
             #endregion
@@ -808,32 +731,26 @@ namespace MELVOBEX
             {
                 if (mode != Mode.Application)
                 {
-                    GC.KeepAlive(this);
                     return false;
                 }
                 fSts = CtrlExtApp.Execute((Val.ExtApp)command);
-                GC.KeepAlive(this);
                 return fSts;
             }
             #endregion
 
-            GC.KeepAlive(this);
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Send(string strCommand)
         {
             foreach (Val.Command command in modelSet.command)
             {
                 if (command.Name == strCommand)
                 {
-                    GC.KeepAlive(this);
                     return Send(command);
                 }
             }
 
-            GC.KeepAlive(this);
             return false;
         }
         #endregion
@@ -844,11 +761,10 @@ namespace MELVOBEX
             ClientProcessor cp = null;
             TcpListener listener;
             IPEndPoint remoteEP = null;
-            Exception exception = null;
             TcpClient server = null;
 
             ChangeStatusText(3, "Starting Server Listen");
-            listener = new TcpListener(IPAddress.Any, 9995);
+            listener = new TcpListener(IPAddress.Any, SERVER_TCP_PORT);
             try
             {
                 listener.Start();
@@ -888,34 +804,29 @@ namespace MELVOBEX
             }
             catch (Exception e)
             {
-                exception = e;
                 ChangeStatusText(
                     2,
                     "Caught exception in AcceptTcpClient Loop\r\n " +
-                    exception.Message + "\r\n" + exception.StackTrace
+                    e.Message + "\r\n" + e.StackTrace
                     );
             }
 
             endOfServerListen = false;
             listener.Stop();
             ChangeStatusText(3, MethodBase.GetCurrentMethod().Name + " exit");
-
-            GC.KeepAlive(this);
         }
 
         /// <summary>
         /// 通信サーバ機能を開始する
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool StartNetworkServer()
         {
             m_acceptConnection = new Thread(new ThreadStart(ServerListen));
             m_acceptConnection.Name = "ServerListen";
             m_acceptConnection.Start();
-            ChangeStatusText(3, string.Format("Server started : {0} port {1}", IPAddress.Any.ToString(), 9995));
+            ChangeStatusText(3, string.Format("Server started : {0} port {1}", IPAddress.Any.ToString(), SERVER_TCP_PORT));
 
-            GC.KeepAlive(this);
             return true;
         }
 
@@ -923,7 +834,6 @@ namespace MELVOBEX
         /// 通信サーバ機能を停止する
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool StopNetworkServer()
         {
             endOfServerListen = true;
@@ -939,7 +849,6 @@ namespace MELVOBEX
                 cp.endOfThread = true;
             }
 
-            GC.KeepAlive(this);
             return true;
         }
         #endregion
@@ -948,12 +857,9 @@ namespace MELVOBEX
         /// シリアルポートがオープンされているかどうか
         /// </summary>
         /// <returns></returns>
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool IsSerialPortOpen()
         {
-            bool fSts = ctrlInfrared.IsSerialPortOpen();
-            GC.KeepAlive(this);
-            return fSts;
+            return ctrlInfrared.IsSerialPortOpen();
         }
 
         #region handle infrared
@@ -976,8 +882,6 @@ namespace MELVOBEX
                 NetworkStream ns = server.GetStream();
                 m_reader = new StreamReader(ns, System.Text.Encoding.UTF8);
                 m_writer = new StreamWriter(ns, System.Text.Encoding.UTF8);
-
-                GC.KeepAlive(this);
             }
 
             public void Init(int logLevel, int intervalCommandCheck)
@@ -994,8 +898,6 @@ namespace MELVOBEX
 
                 m_writer.WriteLine(Controller.NETREQ_READY);
                 m_writer.Flush();
-
-                GC.KeepAlive(this);
             }
 
             public void Main()
@@ -1031,7 +933,7 @@ namespace MELVOBEX
                             {
                                 m_statusTextChangeHandler?.Invoke(strMsg1);
                             }
-                            raise_OnClientRequest(m_idx, message);
+                            RaiseOnClientRequest(m_idx, message);
                             Monitor.Exit(this);
                         }
                         else
@@ -1069,15 +971,11 @@ namespace MELVOBEX
                 {
                     m_statusTextChangeHandler?.Invoke(str2);
                 }
-
-                GC.KeepAlive(this);
             }
 
             public IPEndPoint GetClientEndPoint()
             {
-                IPEndPoint remoteEP = (IPEndPoint)m_server.Client.RemoteEndPoint;
-                GC.KeepAlive(this);
-                return remoteEP;
+                return (IPEndPoint)m_server.Client.RemoteEndPoint;
             }
 
             public void Send(MemoryStream memoryStream)
@@ -1111,18 +1009,16 @@ namespace MELVOBEX
                 add
                 {
                     m_clientRequestHandler = (OnClientRequestHandler)System.Delegate.Combine(m_clientRequestHandler, value);
-                    GC.KeepAlive(this);
                 }
                 [MethodImpl(MethodImplOptions.Synchronized)]
                 remove
                 {
                     m_clientRequestHandler = (OnClientRequestHandler)System.Delegate.Remove(m_clientRequestHandler, value);
-                    GC.KeepAlive(this);
                 }
             }
-            protected void raise_OnClientRequest(int value0, string value1)
+            protected void RaiseOnClientRequest(int idxClient, string netReq)
             {
-                m_clientRequestHandler?.Invoke(value0, value1);
+                m_clientRequestHandler?.Invoke(idxClient, netReq);
             }
             private OnClientRequestHandler m_clientRequestHandler;
             #endregion
@@ -1134,18 +1030,16 @@ namespace MELVOBEX
                 add
                 {
                     m_statusTextChangeHandler = (OnChangeStatusTextHandler)System.Delegate.Combine(m_statusTextChangeHandler, value);
-                    GC.KeepAlive(this);
                 }
                 [MethodImpl(MethodImplOptions.Synchronized)]
                 remove
                 {
                     m_statusTextChangeHandler = (OnChangeStatusTextHandler)System.Delegate.Remove(m_statusTextChangeHandler, value);
-                    GC.KeepAlive(this);
                 }
             }
-            protected void raise_OnStatusTextChange(string value0)
+            protected void RaiseOnStatusTextChange(string statusText)
             {
-                m_statusTextChangeHandler?.Invoke(value0);
+                m_statusTextChangeHandler?.Invoke(statusText);
             }
             private OnChangeStatusTextHandler m_statusTextChangeHandler;
             #endregion

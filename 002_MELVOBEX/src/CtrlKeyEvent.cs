@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using MELVOBEX.Model.Val;
-using static MELVOBEX.Library.Module1;
+using static MELVOBEX.Library.User32;
 
 namespace MELVOBEX
 {

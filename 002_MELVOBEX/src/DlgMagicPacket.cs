@@ -8,7 +8,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Drawing;
 using System.Diagnostics;
 using System.IO;
-using static MELVOBEX.Library.Module1;
+using static MELVOBEX.Library.User32;
 using System.Runtime.CompilerServices;
 
 namespace MELVOBEX

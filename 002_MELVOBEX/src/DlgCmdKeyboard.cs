@@ -8,7 +8,7 @@ using System.Runtime;
 using System.Runtime.ConstrainedExecution;
 using MELVOBEX;
 using System.Runtime.CompilerServices;
-using static MELVOBEX.Library.Module1;
+using static MELVOBEX.Library.User32;
 
 namespace MELVOBEX
 {

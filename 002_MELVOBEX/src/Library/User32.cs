@@ -7,7 +7,7 @@ namespace MELVOBEX.Library
     /// <summary>
     /// user32 declarations.
     /// </summary>
-    public static class Module1
+    public static class User32
     {
         public const uint KEYEVENTF_KEYUP = 2;
 

@@ -115,8 +115,7 @@ namespace MELVOBEX
 			{
 				InitializeComponent();
 
-				ServerController ctrlNew = ServerController.GetInstance();
-				this.m_controller = ctrlNew;
+				this.m_controller = ServerController.GetInstance();
 				this.m_controller.SetMode (ServerController.Mode.Application);
 				this.m_controller.OnCommandSelectionChange += new OnCommandSelectionChangeHandler (this.OnCommandSelectionChange);
 				this.m_controller.SetHandler(new OnClientRequestHandler(this.OnClientRequest),
@@ -124,8 +123,6 @@ namespace MELVOBEX
 					                         new CtrlInfrared.OnChangeInfraredStatusHandler(this.OnChangeInfraredStatus));
 				this.m_controller.OnUpdateTimerList += new OnUpdateTimerListHandler(this.OnUpdateTimerList);
 				m_myRes = new ResourceManager("MELVOBEX.MyResources", System.Reflection.Assembly.GetExecutingAssembly());
-
-				GC.KeepAlive(this);
 			}
 			catch
 			{
@@ -142,7 +139,6 @@ namespace MELVOBEX
 			}
 
 			this.m_controller.Fin ();
-			GC.KeepAlive(this);
 		}
 
 		#region Windows Form Designer generated code
@@ -1042,7 +1038,6 @@ namespace MELVOBEX
                 DataGridViewRow r = this.viewCmd.SelectedRows[0];
                 this.m_controller.Send ((Command)r.DataBoundItem);
             }
-            GC.KeepAlive(this);
 		}
 
 		private void buttonExport_Click(object sender, EventArgs e)
@@ -1050,7 +1045,6 @@ namespace MELVOBEX
 			if( saveFileDialog1.ShowDialog(this) == DialogResult.OK ) {
 				this.m_controller.Export(saveFileDialog1.FileName);
 			}
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1075,7 +1069,6 @@ namespace MELVOBEX
 					set.Remove (c);
 				}
             }
-            GC.KeepAlive(this);
 		}
 
         void propertyToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -1090,7 +1083,6 @@ namespace MELVOBEX
         void ShowCommandPropertyDialog()
         {
             if (this.viewCmd.SelectedRows.Count <= 0) {
-                GC.KeepAlive(this);
                 return;
             }
 
@@ -1108,7 +1100,6 @@ namespace MELVOBEX
                 }
                 dlg.Dispose ();
             }
-            GC.KeepAlive(this);
         }
 
 		private void buttonClear_Click(object sender, EventArgs e)
@@ -1116,7 +1107,6 @@ namespace MELVOBEX
             if (MessageBox.Show("Delete all commands?",  "",MessageBoxButtons.YesNo ) == DialogResult.Yes) {
                 this.m_controller.GetCommandSet ().Clear();
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void listData_MouseDown(object sender, MouseEventArgs e)
@@ -1133,8 +1123,6 @@ namespace MELVOBEX
                 }
             }
             Debug.Print ("{0} {1} {2}", "MELVOBEX::FormMain::listData_MouseDown", e.Button, e.Clicks);
-
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1151,7 +1139,6 @@ namespace MELVOBEX
 				listBox.SetSelected (idx, true);
                 Debug.Print ("select {0}", idx);
 			}
-		    GC.KeepAlive(this);
 		}
 
 		private void OnCommandSelectionChange(int idx)
@@ -1177,7 +1164,6 @@ namespace MELVOBEX
 
             listLog.Items.Add(lvi);
             listLog.EnsureVisible(listLog.Items.Count - 1);
-            GC.KeepAlive(this);
         }
 
 		/// <summary>
@@ -1211,7 +1197,6 @@ namespace MELVOBEX
                 }
                 break;
             }
-            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -1241,7 +1226,6 @@ namespace MELVOBEX
 			} else {
 				this.m_controller.ChangeStatusText (2, "Request:" + netReq + " ... failed");
 			}
-		    GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1277,7 +1261,6 @@ namespace MELVOBEX
 				}
 				listBox.DoDragDrop (s, DragDropEffects.All);
 			}
-		    GC.KeepAlive(this);
 		}
 
         void listData_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -1304,7 +1287,6 @@ namespace MELVOBEX
                     this.viewCmd.DoDragDrop (s, DragDropEffects.All);
                 }
             }
-            GC.KeepAlive(this);
         }
 
 		/// <summary>
@@ -1347,7 +1329,6 @@ namespace MELVOBEX
 				Size sz2 = new Size (rect.Width, 2);
 				this.panelShadow.Size = sz2;
 			}
-			GC.KeepAlive(this);
 		}
 
 
@@ -1363,7 +1344,6 @@ namespace MELVOBEX
 			} else {
 				e.Effect = DragDropEffects.None;
 			}
-            GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1411,7 +1391,6 @@ namespace MELVOBEX
 					}
 				}
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void listData_DragDrop(object sender, DragEventArgs e)
@@ -1421,7 +1400,6 @@ namespace MELVOBEX
 		private void listData_DragLeave(object sender, System.EventArgs e)
 		{
 			this.panelShadow.Visible = false;
-		    GC.KeepAlive(this);
 		}
 		
 		private void 名前を付けて保存AToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -1429,7 +1407,6 @@ namespace MELVOBEX
 			if( saveFileDialog1.ShowDialog(this) == DialogResult.OK ) {
 				this.m_controller.Export (saveFileDialog1.FileName);
 			}
-		    GC.KeepAlive(this);
 		}
 
 		private void menuOpen_Click(object sender, System.EventArgs e)
@@ -1468,7 +1445,6 @@ namespace MELVOBEX
 				string.Format("{0} Version {1}\n{2} {3}", 
 				Application.ProductName, asmname.Version, copyright, Application.CompanyName), "Version",
 				System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None);
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1483,7 +1459,6 @@ namespace MELVOBEX
 			} else {
 				result = false;
 			}
-			GC.KeepAlive(this);
 			return result;
 		}
 
@@ -1493,13 +1468,11 @@ namespace MELVOBEX
 			// This assumes NewPanel appends, so the last row is the new panel.
 			this.listPanel.SelectedIndex = listPanel.Items.Count-1;
 			this.m_controller.ShowPanelView(this.listPanel.SelectedIndex);
-			GC.KeepAlive(this);
 		}
 
 		private void showToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			this.m_controller.ShowPanelView (this.listPanel.SelectedIndex);
-			GC.KeepAlive(this);
 		}
 
 		private void menuPanelDelete_Click(object sender, EventArgs e)
@@ -1508,7 +1481,6 @@ namespace MELVOBEX
 				MessageBox.Show ("Delete this panel?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				this.m_controller.DeletePanel (this.listPanel.SelectedIndex);
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void showSelectedPanelPropertyDialog() {
@@ -1549,7 +1521,6 @@ namespace MELVOBEX
 			if (0 <= i && i < this.listPanel.Items.Count) {
 				this.listPanel.SetSelected (i, true);
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void listPanel_SelectedIndexChanged(object sender, EventArgs e)
@@ -1564,7 +1535,6 @@ namespace MELVOBEX
 
 			this.menuPanelDelete.Enabled = this.ValidSelectedIndex (this.listPanel);
 			this.menuPanelProperty.Enabled = this.ValidSelectedIndex (this.listPanel);
-			GC.KeepAlive(this);
 		}
 
 		private void btnPanelClear_Click(object sender, System.EventArgs e)
@@ -1572,7 +1542,6 @@ namespace MELVOBEX
             if (MessageBox.Show ("Delete all panels?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				this.m_controller.ClearPanel ();
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void btnMacroCreate_Click(object sender, EventArgs e)
@@ -1582,7 +1551,6 @@ namespace MELVOBEX
 				this.listMacro.SelectedIndex = listMacro.Items.Count - 1;
 				this.m_controller.ShowMacroView (this.listMacro.SelectedIndex);
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void btnMacroClear_Click(object sender, EventArgs e)
@@ -1590,13 +1558,11 @@ namespace MELVOBEX
 			if (MessageBox.Show ("Delete all macro?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				this.m_controller.ClearMacro ();
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void menuMacroShow_Click(object sender, EventArgs e)
 		{
 			this.m_controller.ShowMacroView (this.listMacro.SelectedIndex);
-			GC.KeepAlive(this);
 		}
 
 		private void menuMacroDelete_Click(object sender, EventArgs e)
@@ -1605,7 +1571,6 @@ namespace MELVOBEX
 				MessageBox.Show ("Delete this macro?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				this.m_controller.DeleteMacro (this.listMacro.SelectedIndex);
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void showSelectedMacroPropertyDialog() {
@@ -1642,7 +1607,6 @@ namespace MELVOBEX
 			if (0 <= i && i < this.listMacro.Items.Count) {
 				this.listMacro.SetSelected (i, true);
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void listMacro_SelectedIndexChanged(object sender, EventArgs e)
@@ -1656,7 +1620,6 @@ namespace MELVOBEX
 
 			this.menuMacroDelete.Enabled  = valid;
 			this.menuMacroProperty.Enabled  = valid;
-			GC.KeepAlive(this);
 		}
 
 		private void btnTimerNew_Click(object sender, System.EventArgs e)
@@ -1664,13 +1627,11 @@ namespace MELVOBEX
             this.m_controller.NewTimer ();
 			this.listTimer.SelectedIndex = listTimer.Items.Count - 1;
 			this.m_controller.ShowTimerView (this.listTimer.SelectedIndex);
-			GC.KeepAlive(this);
 		}
 
 		private void menuTimerShow_Click(object sender, EventArgs e)
 		{
 			this.m_controller.ShowTimerView (this.listTimer.SelectedIndex);
-			GC.KeepAlive(this);
 		}
 
 		private void menuTimerDelete_Click(object sender, EventArgs e)
@@ -1679,7 +1640,6 @@ namespace MELVOBEX
 				MessageBox.Show ("Delete this timer?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				this.m_controller.DeleteTimer (this.listTimer.SelectedIndex);
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void btnTimerClear_Click(object sender, EventArgs e)
@@ -1687,7 +1647,6 @@ namespace MELVOBEX
 			if (MessageBox.Show ("Delete all timer?", "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				this.m_controller.ClearTimer ();
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void showSelectedTimerPropertyDialog() {
@@ -1715,7 +1674,6 @@ namespace MELVOBEX
 
 			this.menuTimerDelete.Enabled  = valid;
 			this.menuTimerProperty.Enabled  = valid;
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1733,8 +1691,6 @@ namespace MELVOBEX
 					i++;
 				} while( i < this.m_controller.GetRSTimerSet().Count);
 			}
-
-            GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1773,7 +1729,6 @@ namespace MELVOBEX
 			if (0 <= i && i < this.listTimer.Items.Count) {
 				this.listTimer.SetSelected (i, true);
 			}
-			GC.KeepAlive(this);
 		}
 
         void listMacro_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -1791,7 +1746,6 @@ namespace MELVOBEX
 		private void listMacro_DragLeave(object sender, EventArgs e)
 		{
 			this.panelShadow.Visible = false;
-		    GC.KeepAlive(this);
 		}
 
 		private void listMacro_DragOver(object sender, DragEventArgs e)
@@ -1802,13 +1756,11 @@ namespace MELVOBEX
 		private void panelShadow_MouseMove(object sender, MouseEventArgs e)
 		{
 			this.panelShadow.Visible = false;
-		    GC.KeepAlive(this);
 		}
 
 		private void executeToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			this.m_controller.ExecuteMacro (this.listMacro.SelectedIndex);
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1819,7 +1771,6 @@ namespace MELVOBEX
 			Size sz = this.btnNew.Size;
 			Point p = new Point (0, sz.Height);
 			this.menuNewCmd.Show (this.btnNew, p);
-			GC.KeepAlive(this);
 		}
 
 		private void btnDelete_Click(object sender, EventArgs e)
@@ -1835,13 +1786,11 @@ namespace MELVOBEX
 		private void installToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			this.m_controller.ServiceInstall ();
-			GC.KeepAlive(this);
 		}
 
 		private void uninstallToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			this.m_controller.ServiceUninstall ();
-			GC.KeepAlive(this);
 		}
 
 		private void startToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1851,7 +1800,6 @@ namespace MELVOBEX
 			if (false == this.m_controller.ServiceStart ()) {
 				MessageBox.Show ("Failed");
 			}
-			GC.KeepAlive(this);
 		}
 
 		private void stopToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1859,7 +1807,6 @@ namespace MELVOBEX
 			if (false == this.m_controller.ServiceStop ()) {
 				MessageBox.Show ("Failed");
 			}
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1874,7 +1821,6 @@ namespace MELVOBEX
 			} else {
 				MessageBox.Show ("Failed");
 			}
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -1905,7 +1851,6 @@ namespace MELVOBEX
 					this.restartToolStripMenuItem.Enabled = true;
 				}
             }
-			GC.KeepAlive(this);
 		}
 
 		private void btnNewCommand_Click(object sender, System.EventArgs e)
@@ -1928,7 +1873,6 @@ namespace MELVOBEX
                 this.m_controller.AddCommand(d.m_models[0]);
             }
             d.Dispose ();
-            GC.KeepAlive(this);
             return result;
         }
 
@@ -1961,7 +1905,6 @@ namespace MELVOBEX
                 if (MessageBox.Show (this.m_myRes.GetString ("messageConfirmClearAll"),
                         "",
                         MessageBoxButtons.OKCancel) != DialogResult.OK) {
-                    GC.KeepAlive (this);
                     return false;
                 }
             }
@@ -1973,7 +1916,6 @@ namespace MELVOBEX
             if (this.confirmClearAll ("messageConfirmClearAll")) {
                 this.m_controller.ClearAll ();
             }
-            GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -2004,7 +1946,6 @@ namespace MELVOBEX
                     this.m_controller.ImportXml (xml);
                 }
             }
-            GC.KeepAlive(this);
         }
 
         void viewCmd_DataSourceChanged(object sender, System.EventArgs e)
@@ -2021,13 +1962,11 @@ namespace MELVOBEX
                 viewCmd.Columns ["Type"].Visible = false;
                 viewCmd.Columns ["Type"].DisplayIndex = 1;
             }
-            GC.KeepAlive(this);
         }
 
         void webSiteToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
             Process.Start ("http://www.vendor-site.example/");
-            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -2050,7 +1989,6 @@ namespace MELVOBEX
         void checkArpTableToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
             Process.Start("cmd.exe", "/K \"arp -a\"");
-            GC.KeepAlive(this);
         }
 
         /// <summary>
